@@ -108,8 +108,8 @@ namespace FSControlsLib
 		{
 			// Base first, so the handle passed to Init exists.
 			base.OnHandleCreated(e);
-			// Ignore if we are in design mode
-			if (!DesignMode)
+			// Ignore if we are in design mode, and where there is no COM (Mono off Windows)
+			if (!DesignMode && Environment.OSVersion.Platform == PlatformID.Win32NT)
 			{
 				IAutoComplete2 pAC = null;
 

@@ -1,0 +1,99 @@
+using System;
+using System.Collections.Generic;
+using System.Data.SQLite;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace QUATELIX.Tests
+{
+    /// <summary>
+    /// Databases made from the program's own script, and reflection on the forms' members.
+    /// </summary>
+    static class TestUtil
+    {
+        public static string CreateDb(string path = null)
+        {
+            path = path ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".s3db");
+            File.Delete(path);
+            using (SQLiteConnection conn = Open(path))
+            {
+                new SQLiteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QUATELIX.sql")), conn).ExecuteNonQuery();
+            }
+            return path;
+        }
+
+        public static SQLiteConnection Open(string path)
+        {
+            SQLiteConnection conn = new SQLiteConnection("Data Source=" + path);
+            conn.Open();
+            return conn;
+        }
+
+        public static object Scalar(string path, string sql)
+        {
+            using (SQLiteConnection conn = Open(path))
+            {
+                return new SQLiteCommand(sql, conn).ExecuteScalar();
+            }
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+
+        public static void Set(object target, string field, object value)
+        {
+            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+        }
+
+        /// <summary>Calls a handler such as btnFind_Click with a plain EventArgs.</summary>
+        public static void Click(object target, string handler)
+        {
+            target.GetType().GetMethod(handler, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, new object[] { null, EventArgs.Empty });
+        }
+
+        /// <summary>
+        /// Hands each form that opens from now on, once shown, to the next handler in turn. A
+        /// MessageBox is a form too under Mono; MessageText reads its text.
+        /// </summary>
+        public static List<string> Expect(params Action<Form>[] handlers)
+        {
+            List<string> seenTexts = new List<string>();
+            Queue<Action<Form>> queue = new Queue<Action<Form>>(handlers);
+            HashSet<Form> seen = new HashSet<Form>(Application.OpenForms.Cast<Form>());
+            Timer timer = new Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (!seen.Contains(f) && f.Visible)
+                    {
+                        seen.Add(f);
+                        seenTexts.Add(f.Text + "|" + MessageText(f));
+                        if (queue.Count > 0)
+                        {
+                            queue.Dequeue()(f);
+                        }
+                        if (queue.Count == 0)
+                        {
+                            timer.Stop();
+                        }
+                        break;
+                    }
+                }
+            };
+            timer.Start();
+            return seenTexts;
+        }
+
+        /// <summary>The message of a Mono MessageBox form, or null for another form.</summary>
+        public static string MessageText(Form f)
+        {
+            FieldInfo fi = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
+            return fi == null ? null : (string)fi.GetValue(f);
+        }
+    }
+}
