@@ -75,10 +75,10 @@ namespace QUATELIXMgr
                         // TITLE_SEP, which also drops names chained by repeated opens, so the base
                         // title must not contain " - ".
                         this.Text = sTitle + TITLE_SEP + dbName;
+                        UpdateMenus();
 
                         return true;
                     }
-                    UpdateMenus();
                 }
                 catch( Exception exc ) {
                     MessageBox.Show(exc.Message);

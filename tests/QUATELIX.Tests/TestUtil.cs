@@ -41,12 +41,24 @@ namespace QUATELIX.Tests
 
         public static T Get<T>(object target, string field)
         {
-            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+            return (T)Field(target, field).GetValue(target);
         }
 
         public static void Set(object target, string field, object value)
         {
-            target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).SetValue(target, value);
+            Field(target, field).SetValue(target, value);
+        }
+
+        static FieldInfo Field(object target, string field)
+        {
+            for (Type t = target.GetType(); ; t = t.BaseType)
+            {
+                FieldInfo fi = t.GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                if (fi != null)
+                {
+                    return fi;
+                }
+            }
         }
 
         /// <summary>Calls a handler such as btnFind_Click with a plain EventArgs.</summary>
@@ -75,7 +87,16 @@ namespace QUATELIX.Tests
                         seenTexts.Add(f.Text + "|" + MessageText(f));
                         if (queue.Count > 0)
                         {
-                            queue.Dequeue()(f);
+                            try
+                            {
+                                queue.Dequeue()(f);
+                            }
+                            catch (Exception exc)
+                            {
+                                // A failing handler closes its form, so the test goes on and fails.
+                                seenTexts.Add("handler failed: " + exc);
+                                f.Close();
+                            }
                         }
                         if (queue.Count == 0)
                         {
@@ -87,6 +108,13 @@ namespace QUATELIX.Tests
             };
             timer.Start();
             return seenTexts;
+        }
+
+        /// <summary>Answers Mono's open or save file dialog with a path, as a user typing it would.</summary>
+        public static void ChooseFile(FileDialog dialog, string path)
+        {
+            Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+            Get<Button>(dialog, "openSaveButton").PerformClick();
         }
 
         /// <summary>The message of a Mono MessageBox form, or null for another form.</summary>
