@@ -195,19 +195,19 @@ namespace QUATELIX.Tests
         }
 
         [Fact]
-        public void DeleteRefusalKeepsLinksAndDeletionRemovesOwnLinksOnly()
+        public void DeleteIsRefusedWhilePurchasedAndRemovesOnlyTheProductsOwnLinks()
         {
             string db = TestUtil.CreateDb();
             using (SQLiteConnection conn = TestUtil.Open(db))
             {
                 Assert.False(FSProduct.FindProductInfo("STE", conn).Delete(conn));
                 Assert.False(FSProduct.FindProductInfo("EDTU", conn).Delete(conn));
-                new SQLiteCommand("DELETE FROM Purchases WHERE ProductID IN ('STE','EDTU')", conn).ExecuteNonQuery();
                 Assert.Equal(3L, TestUtil.Scalar(db, "SELECT (SELECT COUNT(*) FROM Updates)+(SELECT COUNT(*) FROM CompositeProducts)"));
-                Assert.True(FSProduct.FindProductInfo("STE", conn).Delete(conn));
+                new SQLiteCommand("DELETE FROM Purchases WHERE ProductID='EDTU'", conn).ExecuteNonQuery();
                 Assert.True(FSProduct.FindProductInfo("EDTU", conn).Delete(conn));
-                Assert.Equal("EDT,VWR", Links(db, "SELECT ProductID x FROM Products"));
-                Assert.Equal(0L, TestUtil.Scalar(db, "SELECT (SELECT COUNT(*) FROM Updates)+(SELECT COUNT(*) FROM CompositeProducts)"));
+                Assert.Equal("EDT,STE,VWR", Links(db, "SELECT ProductID x FROM Products"));
+                Assert.Equal(0L, TestUtil.Scalar(db, "SELECT COUNT(*) FROM Updates"));
+                Assert.Equal("EDT,VWR", Links(db, "SELECT IncludedProduct x FROM CompositeProducts WHERE ProductID='STE'"));
             }
         }
     }
