@@ -78,5 +78,10 @@ namespace QUATELIXMgr.Resources
         {
             get { return ResourceManager.GetString("Same"); }
         }
+
+        internal static string Export_Filter
+        {
+            get { return ResourceManager.GetString("Export_Filter"); }
+        }
     }
 }
