@@ -71,6 +71,7 @@ namespace QUATELIXMgr
             this.rbTab.Checked = true;
             this.rbTab.Location = new System.Drawing.Point(12, 18);
             this.rbTab.Name = "rbTab";
+            this.rbTab.Size = new System.Drawing.Size(50, 17);
             this.rbTab.TabIndex = 0;
             this.rbTab.TabStop = true;
             this.rbTab.Text = "&Tab";
@@ -80,8 +81,9 @@ namespace QUATELIXMgr
             // rbComma
             // 
             this.rbComma.AutoSize = true;
-            this.rbComma.Location = new System.Drawing.Point(100, 18);
+            this.rbComma.Location = new System.Drawing.Point(130, 18);
             this.rbComma.Name = "rbComma";
+            this.rbComma.Size = new System.Drawing.Size(65, 17);
             this.rbComma.TabIndex = 1;
             this.rbComma.Text = "&Comma";
             this.rbComma.UseVisualStyleBackColor = true;
