@@ -67,7 +67,6 @@ namespace QUATELIX {
             this.chkIncludeUpdates.Name = "chkIncludeUpdates";
             this.chkIncludeUpdates.UseVisualStyleBackColor = true;
             resources.ApplyResources(this.btnFind, "btnFind");
-            this.btnFind.DialogResult = global::System.Windows.Forms.DialogResult.OK;
             this.btnFind.Name = "btnFind";
             this.btnFind.UseVisualStyleBackColor = true;
             this.btnFind.Click += new System.EventHandler(this.btnFind_Click);

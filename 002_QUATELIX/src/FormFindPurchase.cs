@@ -93,11 +93,12 @@ namespace QUATELIX {
                     commandText += ")";
                 }
             }
-            // btnFind's DialogResult is OK. Resetting it to None keeps the dialog open until at
-            // least one criterion is chosen.
+            // Only a criterion closes the dialog with OK; without one it stays open. A DialogResult
+            // on btnFind would close it under Mono even when reset to None here.
             if (commandText.Length == 0) {
                 MessageBox.Show(Messages.Select_Criterion);
-                this.DialogResult = DialogResult.None;
+            } else {
+                this.DialogResult = DialogResult.OK;
             }
         }
 
