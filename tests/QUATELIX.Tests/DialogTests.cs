@@ -293,5 +293,114 @@ namespace QUATELIX.Tests
                 Assert.Equal(new object[] { "STE", "EDT", "VWR" }, Column(form, "ProductID"));
             }
         }
+
+        [Fact]
+        public void FindDialogsOfferWhatWasTypedBefore()
+        {
+            MainForm form = Start(out string db);
+            using (form)
+            {
+                TestUtil.Expect(f =>
+                {
+                    f.ActiveControl = C<TextBox>(f, "textCity");
+                    f.ActiveControl.Text = "Springfield";
+                    f.ActiveControl = C<Button>(f, "btnFind");
+                    TestUtil.Click(f, "btnFind_Click");
+                });
+                TestUtil.Get<ToolStripMenuItem>(form, "findCustomerToolStripMenuItem").PerformClick();
+                AutoCompleteStringCollection offered = null;
+                TestUtil.Expect(f =>
+                {
+                    offered = C<TextBox>(f, "textToSearch").AutoCompleteCustomSource;
+                    f.Close();
+                });
+                TestUtil.Get<ToolStripMenuItem>(form, "findTextToolStripMenuItem").PerformClick();
+                Assert.Contains("Springfield", offered.Cast<string>());
+            }
+        }
+
+        /// <summary>Rows matched by the CommandText that the dialog's Find button builds.</summary>
+        static long Count<T>(string db, string from, Action<T> fill) where T : Form, new()
+        {
+            using (T dlg = new T())
+            {
+                if (dlg is FormFindPurchase purchases)
+                    purchases.Products = new List<string> { "EDT - Editor", "VWR - Viewer" };
+                if (dlg is FormFindCustomer customers)
+                    customers.Countries = new List<string> { "DE: Germany", "US: United States" };
+                dlg.Show();
+                fill(dlg);
+                TestUtil.Click(dlg, "btnFind_Click");
+                string where = (string)(typeof(T).GetProperty("CommandText")?.GetValue(dlg) ?? typeof(T).GetField("CommandText")?.GetValue(dlg));
+                return (long)TestUtil.Scalar(db, where.Length > 0 ? from + " AND " + where : from);
+            }
+        }
+
+        [Fact]
+        public void FindPurchaseCriteria()
+        {
+            string db = TestUtil.CreateDb(), p = "SELECT COUNT(*) FROM Purchases,Customers WHERE Purchases.CustomerID=Customers.CustomerID";
+            Func<string, DateTime, DateTime?, Action<FormFindPurchase>> dates = (name, a, b) => d =>
+            {
+                C<DateTimePicker>(d, name).Value = a;
+                C<DateTimePicker>(d, name).Checked = true;
+                C<DateTimePicker>(d, name + "To").Value = b ?? a;
+                C<DateTimePicker>(d, name + "To").Checked = b.HasValue;
+            };
+            Assert.Equal(3, Count(db, p, dates("dateExpiration", new DateTime(2027, 2, 1), new DateTime(2027, 5, 31))));
+            Assert.Equal(3, Count(db, p, dates("dateExpiration", new DateTime(2027, 5, 31), new DateTime(2027, 2, 1))));
+            Assert.Equal(2, Count(db, p, dates("datePurchase", new DateTime(2026, 1, 15), null)));
+            Assert.Equal(2, Count<FormFindPurchase>(db, p, d =>
+            {
+                C<DateTimePicker>(d, "datePurchaseTo").Value = new DateTime(2026, 1, 15);
+                C<DateTimePicker>(d, "datePurchaseTo").Checked = true;
+            }));
+            Assert.Equal(8, Count<FormFindPurchase>(db, p, d => C<ComboBox>(d, "cbProduct").SelectedIndex = 1));
+            Assert.Equal(7, Count<FormFindPurchase>(db, p, d =>
+            {
+                C<ComboBox>(d, "cbProduct").SelectedIndex = 1;
+                C<CheckBox>(d, "chkIncludeUpdates").Checked = false;
+            }));
+            Assert.Equal(6, Count<FormFindPurchase>(db, p, d => C<ComboBox>(d, "cbProduct").SelectedIndex = 2));
+            Assert.Equal(3, Count<FormFindPurchase>(db, p, d =>
+            {
+                dates("datePurchase", new DateTime(2026, 3, 31), new DateTime(2026, 1, 1))(d);
+                C<ComboBox>(d, "cbProduct").SelectedIndex = 1;
+            }));
+        }
+
+        [Fact]
+        public void FindCustomerAndTextCriteria()
+        {
+            string db = TestUtil.CreateDb(), c = "SELECT COUNT(*) FROM Customers WHERE 1", p = "SELECT COUNT(*) FROM Purchases,Customers WHERE Purchases.CustomerID=Customers.CustomerID";
+            TestUtil.Scalar(db, "INSERT INTO Customers (CustomerID, LastName, CountryID, AltEmail) VALUES (7, 'O''Brien', 'DE', 'alt@example.com');");
+            Assert.Equal(1, Count<FormFindCustomer>(db, c, d => C<TextBox>(d, "textLastName").Text = "O'Brien"));
+            Assert.Equal(7, Count<FormFindCustomer>(db, c, d => C<ComboBox>(d, "cbCountry").SelectedIndex = 0));
+            Assert.Equal(2, Count<FormFindCustomer>(db, c, d => C<ComboBox>(d, "cbCountry").SelectedIndex = 1));
+            Assert.Equal(1, Count<FormFindCustomer>(db, c, d => C<TextBox>(d, "textEmail").Text = "alt@example.com"));
+            Assert.Equal(0, Count<FormFindCustomer>(db, c, d =>
+            {
+                C<TextBox>(d, "textEmail").Text = "alt@example.com";
+                C<TextBox>(d, "textLastName").Text = "Smith";
+            }));
+
+            Assert.Equal(1, Count<FormFindText>(db, c, d => C<TextBox>(d, "textToSearch").Text = "rembl"));
+            Assert.Equal(0, Count<FormFindText>(db, c, d => C<TextBox>(d, "textToSearch").Text = "Main St"));
+            Assert.Equal(1, Count<FormFindText>(db, c, d =>
+            {
+                C<TextBox>(d, "textToSearch").Text = "Main St";
+                C<CheckBox>(d, "chkAddress").Checked = true;
+            }));
+            Assert.Equal(0, Count<FormFindText>(db, p, d =>
+            {
+                C<TextBox>(d, "textToSearch").Text = "Smith";
+                C<CheckBox>(d, "chkPurchaseNotes").Checked = true;
+            }));
+            Assert.Equal(2, Count<FormFindText>(db, p, d =>
+            {
+                C<TextBox>(d, "textToSearch").Text = "NK#%";
+                C<CheckBox>(d, "chkPurchaseNotes").Checked = true;
+            }));
+        }
     }
 }
