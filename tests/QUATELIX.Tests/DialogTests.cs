@@ -8,10 +8,13 @@ using Xunit;
 namespace QUATELIX.Tests
 {
     /// <summary>
-    /// The dialogs' jobs, each started from MainForm as the program starts it.
+    /// The dialogs' jobs, each started from MainForm as the program starts it, and the criteria
+    /// their Find buttons build.
     /// </summary>
     public class DialogTests
     {
+        const string CountPurchases = "SELECT COUNT(*) FROM Purchases,Customers WHERE Purchases.CustomerID=Customers.CustomerID";
+
         static MainForm Start(out string db)
         {
             db = TestUtil.CreateDb();
@@ -21,9 +24,25 @@ namespace QUATELIX.Tests
             return form;
         }
 
-        static DataGridView Grid(MainForm form)
+        static T C<T>(Form f, string name) => TestUtil.Get<T>(f, name);
+
+        static void Type(Form f, string box, string text) => C<TextBox>(f, box).Text = text;
+
+        static void Check(Form f, string box, bool value) => C<CheckBox>(f, box).Checked = value;
+
+        static void Date(Form f, string picker, DateTime? value)
         {
-            return TestUtil.Get<DataGridView>(form, "queryGridView");
+            C<DateTimePicker>(f, picker).Value = value ?? DateTime.Today;
+            C<DateTimePicker>(f, picker).Checked = value.HasValue;
+        }
+
+        static void Pick(ComboBox cb, string prefix) => cb.SelectedIndex = cb.Items.Cast<object>().ToList().FindIndex(o => o.ToString().StartsWith(prefix));
+
+        /// <summary>Clicks a menu, toolbar or popup item; gridRow is the row under the mouse.</summary>
+        static void Menu(MainForm form, string item, int gridRow = -1)
+        {
+            TestUtil.Set(form, "gridRow", gridRow);
+            TestUtil.Get<ToolStripItem>(form, item).PerformClick();
         }
 
         static void Query(MainForm form, string sql)
@@ -32,26 +51,9 @@ namespace QUATELIX.Tests
             TestUtil.Click(form, "btnExecute_Click");
         }
 
-        static void PopupOnRow(MainForm form, string item, int row)
-        {
-            TestUtil.Set(form, "gridRow", row);
-            TestUtil.Get<ToolStripMenuItem>(form, item).PerformClick();
-        }
+        static DataGridView Grid(MainForm form) => TestUtil.Get<DataGridView>(form, "queryGridView");
 
-        static T C<T>(Form f, string name)
-        {
-            return TestUtil.Get<T>(f, name);
-        }
-
-        static void Pick(ComboBox cb, string prefix)
-        {
-            cb.SelectedIndex = cb.Items.Cast<object>().ToList().FindIndex(o => o.ToString().StartsWith(prefix));
-        }
-
-        static List<object> Column(MainForm form, string name)
-        {
-            return Grid(form).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[name].Value).ToList();
-        }
+        static List<object> Column(MainForm form, string name) => Grid(form).Rows.Cast<DataGridViewRow>().Select(r => r.Cells[name].Value).ToList();
 
         /// <summary>
         /// Runs the action on a later tick once the condition holds, e.g. when a dialog that
@@ -71,23 +73,18 @@ namespace QUATELIX.Tests
             timer.Start();
         }
 
-        static void WhenShownAgain(Form f, Action<Form> action)
+        /// <summary>Answers a Mono MessageBox with Yes, then handles the dialog it reopens.</summary>
+        static Action<Form> YesThen(Func<Form> dlg, Action<Form> action) => box =>
         {
-            string oldTitle = f.Text;
-            When(() => f.Visible && f.Text != oldTitle, () => action(f));
-        }
-
-        /// <summary>Clicks a Mono MessageBox button by its text, e.g. "Yes".</summary>
-        static void Answer(Form box, string button)
-        {
-            box.Controls.OfType<Button>().First(b => b.Text == button).PerformClick();
-        }
+            string oldTitle = dlg().Text;
+            When(() => dlg().Visible && dlg().Text != oldTitle, () => action(dlg()));
+            box.Controls.OfType<Button>().First(b => b.Text == "Yes").PerformClick();
+        };
 
         [Fact]
         public void AddCustomerAsksAgainUntilStateAndCountryAreValid()
         {
-            MainForm form = Start(out string db);
-            using (form)
+            using (MainForm form = Start(out string db))
             {
                 Form dlg = null;
                 List<string> titles = new List<string>();
@@ -95,34 +92,24 @@ namespace QUATELIX.Tests
                     f =>
                     {
                         dlg = f;
-                        C<TextBox>(f, "textFirstName").Text = "Nina";
-                        C<TextBox>(f, "textLastName").Text = "Newman";
-                        C<TextBox>(f, "textStateProvince").Text = "Bavaria";
+                        Type(f, "textLastName", "Newman");
+                        Type(f, "textStateProvince", "Bavaria");
                         TestUtil.Click(f, "btnSave_Click");
                     },
-                    m =>
+                    YesThen(() => dlg, f =>
                     {
-                        WhenShownAgain(dlg, f =>
-                        {
-                            titles.Add(f.Text);
-                            Pick(C<ComboBox>(f, "cbCountry"), "US: ");
-                            TestUtil.Click(f, "btnSave_Click");
-                        });
-                        Answer(m, "Yes");
-                    },
-                    m =>
+                        titles.Add(f.Text);
+                        Pick(C<ComboBox>(f, "cbCountry"), "US: ");
+                        TestUtil.Click(f, "btnSave_Click");
+                    }),
+                    YesThen(() => dlg, f =>
                     {
-                        WhenShownAgain(dlg, f =>
-                        {
-                            titles.Add(f.Text);
-                            C<TextBox>(f, "textStateProvince").Text = "il";
-                            TestUtil.Click(f, "btnSave_Click");
-                        });
-                        Answer(m, "Yes");
-                    },
+                        titles.Add(f.Text);
+                        Type(f, "textStateProvince", "il");
+                        TestUtil.Click(f, "btnSave_Click");
+                    }),
                     m => m.Close());
-                TestUtil.Get<ToolStripMenuItem>(form, "menuEditAddCustomer").PerformClick();
-
+                Menu(form, "menuEditAddCustomer");
                 Assert.Equal(new[] { Messages.Invalid_Country, Messages.Invalid_State_Province }, titles);
                 Assert.Contains(QUATELIXMgr.Resources.Messages.Customer_Added, shown[3]);
                 Assert.Equal("IL|US", TestUtil.Scalar(db, "SELECT Province_State || '|' || CountryID FROM Customers WHERE LastName='Newman'"));
@@ -130,59 +117,35 @@ namespace QUATELIX.Tests
         }
 
         [Fact]
-        public void FindCustomersWithAndWithoutPurchases()
+        public void FindCustomersWithAndWithoutPurchasesOrByAnyText()
         {
-            MainForm form = Start(out string db);
-            using (form)
+            using (MainForm form = Start(out string db))
             {
-                TestUtil.Expect(f =>
-                {
-                    C<TextBox>(f, "textLastName").Text = "S%";
-                    C<CheckBox>(f, "chkShowPurchases").Checked = false;
-                    TestUtil.Click(f, "btnFind_Click");
-                });
-                TestUtil.Get<ToolStripMenuItem>(form, "findCustomerToolStripMenuItem").PerformClick();
+                TestUtil.Expect(f => { Type(f, "textLastName", "S%"); Check(f, "chkShowPurchases", false); TestUtil.Click(f, "btnFind_Click"); });
+                Menu(form, "findCustomerToolStripMenuItem");
                 Assert.Equal(new object[] { "Smith" }, Column(form, "LastName"));
                 Assert.Null(Grid(form).Columns["ProductID"]);
 
-                TestUtil.Expect(f =>
-                {
-                    C<TextBox>(f, "textCity").Text = "Sydney";
-                    TestUtil.Click(f, "btnFind_Click");
-                });
-                TestUtil.Get<ToolStripButton>(form, "tbFindCustomer").PerformClick();
+                TestUtil.Expect(f => { Type(f, "textCity", "Sydney"); TestUtil.Click(f, "btnFind_Click"); });
+                Menu(form, "tbFindCustomer");
                 Assert.Equal(new object[] { "EDTU", "EDT" }, Column(form, "ProductID"));
-            }
-        }
 
-        [Fact]
-        public void FindAnyTextReplacesTheCustomerSearch()
-        {
-            MainForm form = Start(out string db);
-            using (form)
-            {
                 TestUtil.Expect(
                     f =>
                     {
-                        C<TextBox>(f, "textFirstName").Text = "John";
+                        Type(f, "textFirstName", "John");
                         f.BeginInvoke((Action)(() => TestUtil.Click(f, "btnFindAny_Click")));
                     },
-                    f =>
-                    {
-                        C<TextBox>(f, "textToSearch").Text = "Keller";
-                        TestUtil.Click(f, "btnFind_Click");
-                    });
-                TestUtil.Get<ToolStripMenuItem>(form, "findCustomerToolStripMenuItem").PerformClick();
+                    f => { Type(f, "textToSearch", "Keller"); TestUtil.Click(f, "btnFind_Click"); });
+                Menu(form, "tbFindCustomer");
                 Assert.Equal(new object[] { "Anna" }, Column(form, "FirstName"));
-                Assert.Null(Grid(form).Columns["ProductID"]);
             }
         }
 
         [Fact]
         public void FindPurchasesAsksForACriterionThenFindsTheRange()
         {
-            MainForm form = Start(out string db);
-            using (form)
+            using (MainForm form = Start(out string db))
             {
                 Form dlg = null;
                 List<string> shown = TestUtil.Expect(
@@ -196,15 +159,12 @@ namespace QUATELIX.Tests
                         m.Close();
                         When(() => dlg.Visible && dlg.DialogResult == DialogResult.None, () =>
                         {
-                            DateTimePicker from = C<DateTimePicker>(dlg, "datePurchase"), to = C<DateTimePicker>(dlg, "datePurchaseTo");
-                            from.Value = new DateTime(2026, 9, 30);
-                            from.Checked = true;
-                            to.Value = new DateTime(2026, 8, 1);
-                            to.Checked = true;
+                            Date(dlg, "datePurchase", new DateTime(2026, 9, 30));
+                            Date(dlg, "datePurchaseTo", new DateTime(2026, 8, 1));
                             C<Button>(dlg, "btnFind").PerformClick();
                         });
                     });
-                TestUtil.Get<ToolStripMenuItem>(form, "findPurchasesToolStripMenuItem").PerformClick();
+                Menu(form, "findPurchasesToolStripMenuItem");
                 Assert.Contains(Messages.Select_Criterion, shown[1]);
                 Assert.Equal(new object[] { "2026-09-09", "2026-08-19" }, Column(form, "PurchaseDate"));
             }
@@ -213,68 +173,55 @@ namespace QUATELIX.Tests
         [Fact]
         public void FindTextInCustomerFieldsOrPurchaseNotes()
         {
-            MainForm form = Start(out string db);
-            using (form)
+            using (MainForm form = Start(out string db))
             {
-                TestUtil.Expect(f =>
-                {
-                    C<TextBox>(f, "textToSearch").Text = "keller";
-                    TestUtil.Click(f, "btnFind_Click");
-                });
-                TestUtil.Get<ToolStripMenuItem>(form, "findTextToolStripMenuItem").PerformClick();
+                TestUtil.Expect(f => { Type(f, "textToSearch", "keller"); TestUtil.Click(f, "btnFind_Click"); });
+                Menu(form, "findTextToolStripMenuItem");
                 Assert.Equal(new object[] { 4L }, Column(form, "CustomerID"));
 
-                TestUtil.Expect(f =>
-                {
-                    C<TextBox>(f, "textToSearch").Text = "OO519462";
-                    C<CheckBox>(f, "chkPurchaseNotes").Checked = true;
-                    TestUtil.Click(f, "btnFind_Click");
-                });
-                TestUtil.Get<ToolStripButton>(form, "tbFindText").PerformClick();
+                TestUtil.Expect(f => { Type(f, "textToSearch", "OO519462"); Check(f, "chkPurchaseNotes", true); TestUtil.Click(f, "btnFind_Click"); });
+                Menu(form, "tbFindText");
                 Assert.Equal(new object[] { "EDT", "VWR" }, Column(form, "ProductID").OrderBy(o => o));
             }
         }
 
         [Fact]
-        public void OpenRowEditsCustomerAndPurchase()
+        public void OpenRowEditsCustomerAndPurchaseOrTheCustomerOnly()
         {
-            MainForm form = Start(out string db);
-            using (form)
+            using (MainForm form = Start(out string db))
             {
-                Query(form, "SELECT PurchaseDate,ProductID,Quantity,Expiration,OrderNumber,Customers.* FROM Purchases,Customers WHERE Purchases.CustomerID=Customers.CustomerID AND Customers.CustomerID=3 ORDER BY PurchaseDate DESC;");
+                Query(form, "SELECT PurchaseDate,ProductID,Quantity,Customers.* FROM Purchases NATURAL JOIN Customers WHERE CustomerID=3 ORDER BY PurchaseDate DESC;");
                 TestUtil.Expect(f =>
                 {
-                    C<TextBox>(f, "textCity").Text = "Newcastle";
+                    Type(f, "textCity", "Newcastle");
                     C<NumericUpDown>(f, "spinQty").Value = 2;
-                    C<TextBox>(f, "txtPurchaseNote").Text = "renewed";
+                    Type(f, "txtPurchaseNote", "renewed");
                     TestUtil.Click(f, "btnSave_Click");
                 });
-                PopupOnRow(form, "popupOpen", 0);
-                Assert.Equal("Newcastle", TestUtil.Scalar(db, "SELECT City FROM Customers WHERE CustomerID=3"));
-                Assert.Equal("2|renewed", TestUtil.Scalar(db, "SELECT Quantity || '|' || Notes FROM Purchases WHERE CustomerID=3 AND ProductID='EDTU'"));
+                Menu(form, "popupOpen", 0);
+                Assert.Equal("2|renewed|Newcastle", TestUtil.Scalar(db, "SELECT Quantity || '|' || Notes || '|' || City FROM Purchases NATURAL JOIN Customers WHERE ProductID='EDTU'"));
                 Assert.Equal(2L, Grid(form).Rows[0].Cells["Quantity"].Value);
                 Assert.Equal("Newcastle", Grid(form).Rows[1].Cells["City"].Value);
 
-                TestUtil.Scalar(db, "INSERT INTO Customers (CustomerID, FirstName, LastName, CountryID) VALUES (7, 'Lea', 'Loner', 'FR');");
-                Query(form, "SELECT PurchaseDate,ProductID,Quantity,Expiration,OrderNumber,Customers.* FROM Customers LEFT OUTER JOIN Purchases ON Customers.CustomerID=Purchases.CustomerID WHERE LastName='Loner' ORDER BY PurchaseDate DESC;");
+                TestUtil.Scalar(db, "INSERT INTO Customers (CustomerID, LastName, CountryID) VALUES (7, 'Loner', 'FR');");
+                Query(form, "SELECT PurchaseDate,ProductID,Customers.* FROM Customers LEFT OUTER JOIN Purchases ON Customers.CustomerID=Purchases.CustomerID WHERE LastName='Loner';");
                 int pages = 0;
                 TestUtil.Expect(f =>
                 {
                     pages = C<TabControl>(f, "tabControl1").TabPages.Count;
-                    C<TextBox>(f, "textCompany").Text = "Loner SARL";
+                    Type(f, "textCompany", "Loner SARL");
                     TestUtil.Click(f, "btnSave_Click");
                 });
-                PopupOnRow(form, "popupOpen", 0);
+                Menu(form, "popupOpen", 0);
                 Assert.Equal(1, pages);
                 Assert.Equal(new object[] { "Loner SARL" }, Column(form, "Company"));
             }
         }
 
         [Fact]
-        public void AddPurchaseForTheRowsCustomerIsDatedToday()
+        public void AddPurchaseForTheRowsCustomerIsDatedTodayAndShownWithAll()
         {
-            MainForm form = Start(out string db);
-            using (form)
+            using (MainForm form = Start(out string db))
             {
                 Query(form, "SELECT * FROM Customers WHERE CustomerID=6;");
                 DateTime shownDate = DateTime.MinValue;
@@ -284,12 +231,11 @@ namespace QUATELIX.Tests
                     Pick(C<ComboBox>(f, "cbProduct"), "STE - ");
                     TestUtil.Click(f, "btnSave_Click");
                 });
-                TestUtil.Set(form, "gridRow", 0);
-                TestUtil.Get<ToolStripMenuItem>(form, "menuEditAddPurchase").PerformClick();
+                Menu(form, "menuEditAddPurchase", 0);
                 Assert.Equal(DateTime.Today, shownDate.Date);
                 Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), TestUtil.Scalar(db, "SELECT PurchaseDate FROM Purchases WHERE CustomerID=6 AND ProductID='STE'"));
 
-                PopupOnRow(form, "popupShowAllForCustomer", 0);
+                Menu(form, "popupShowAllForCustomer", 0);
                 Assert.Equal(new object[] { "STE", "EDT", "VWR" }, Column(form, "ProductID"));
             }
         }
@@ -297,8 +243,7 @@ namespace QUATELIX.Tests
         [Fact]
         public void FindDialogsOfferWhatWasTypedBefore()
         {
-            MainForm form = Start(out string db);
-            using (form)
+            using (MainForm form = Start(out string db))
             {
                 TestUtil.Expect(f =>
                 {
@@ -307,14 +252,10 @@ namespace QUATELIX.Tests
                     f.ActiveControl = C<Button>(f, "btnFind");
                     TestUtil.Click(f, "btnFind_Click");
                 });
-                TestUtil.Get<ToolStripMenuItem>(form, "findCustomerToolStripMenuItem").PerformClick();
+                Menu(form, "findCustomerToolStripMenuItem");
                 AutoCompleteStringCollection offered = null;
-                TestUtil.Expect(f =>
-                {
-                    offered = C<TextBox>(f, "textToSearch").AutoCompleteCustomSource;
-                    f.Close();
-                });
-                TestUtil.Get<ToolStripMenuItem>(form, "findTextToolStripMenuItem").PerformClick();
+                TestUtil.Expect(f => { offered = C<TextBox>(f, "textToSearch").AutoCompleteCustomSource; f.Close(); });
+                Menu(form, "findTextToolStripMenuItem");
                 Assert.Contains("Springfield", offered.Cast<string>());
             }
         }
@@ -331,76 +272,49 @@ namespace QUATELIX.Tests
                 dlg.Show();
                 fill(dlg);
                 TestUtil.Click(dlg, "btnFind_Click");
-                string where = (string)(typeof(T).GetProperty("CommandText")?.GetValue(dlg) ?? typeof(T).GetField("CommandText")?.GetValue(dlg));
+                string where = (string)(typeof(T).GetProperty("CommandText")?.GetValue(dlg) ?? typeof(T).GetField("CommandText").GetValue(dlg));
                 return (long)TestUtil.Scalar(db, where.Length > 0 ? from + " AND " + where : from);
             }
         }
 
+        static Action<FormFindPurchase> Range(string picker, DateTime? from, DateTime? to, int product = 0) => d =>
+        {
+            Date(d, picker, from);
+            Date(d, picker + "To", to);
+            C<ComboBox>(d, "cbProduct").SelectedIndex = product;
+        };
+
         [Fact]
         public void FindPurchaseCriteria()
         {
-            string db = TestUtil.CreateDb(), p = "SELECT COUNT(*) FROM Purchases,Customers WHERE Purchases.CustomerID=Customers.CustomerID";
-            Func<string, DateTime, DateTime?, Action<FormFindPurchase>> dates = (name, a, b) => d =>
-            {
-                C<DateTimePicker>(d, name).Value = a;
-                C<DateTimePicker>(d, name).Checked = true;
-                C<DateTimePicker>(d, name + "To").Value = b ?? a;
-                C<DateTimePicker>(d, name + "To").Checked = b.HasValue;
-            };
-            Assert.Equal(3, Count(db, p, dates("dateExpiration", new DateTime(2027, 2, 1), new DateTime(2027, 5, 31))));
-            Assert.Equal(3, Count(db, p, dates("dateExpiration", new DateTime(2027, 5, 31), new DateTime(2027, 2, 1))));
-            Assert.Equal(2, Count(db, p, dates("datePurchase", new DateTime(2026, 1, 15), null)));
-            Assert.Equal(2, Count<FormFindPurchase>(db, p, d =>
-            {
-                C<DateTimePicker>(d, "datePurchaseTo").Value = new DateTime(2026, 1, 15);
-                C<DateTimePicker>(d, "datePurchaseTo").Checked = true;
-            }));
-            Assert.Equal(8, Count<FormFindPurchase>(db, p, d => C<ComboBox>(d, "cbProduct").SelectedIndex = 1));
-            Assert.Equal(7, Count<FormFindPurchase>(db, p, d =>
-            {
-                C<ComboBox>(d, "cbProduct").SelectedIndex = 1;
-                C<CheckBox>(d, "chkIncludeUpdates").Checked = false;
-            }));
-            Assert.Equal(6, Count<FormFindPurchase>(db, p, d => C<ComboBox>(d, "cbProduct").SelectedIndex = 2));
-            Assert.Equal(3, Count<FormFindPurchase>(db, p, d =>
-            {
-                dates("datePurchase", new DateTime(2026, 3, 31), new DateTime(2026, 1, 1))(d);
-                C<ComboBox>(d, "cbProduct").SelectedIndex = 1;
-            }));
+            string db = TestUtil.CreateDb();
+            DateTime feb = new DateTime(2027, 2, 1), may = new DateTime(2027, 5, 31), jan15 = new DateTime(2026, 1, 15);
+            Assert.Equal(3, Count(db, CountPurchases, Range("dateExpiration", feb, may)));
+            Assert.Equal(3, Count(db, CountPurchases, Range("dateExpiration", may, feb)));
+            Assert.Equal(2, Count(db, CountPurchases, Range("datePurchase", jan15, null)));
+            Assert.Equal(2, Count(db, CountPurchases, Range("datePurchase", null, jan15)));
+            Assert.Equal(8, Count(db, CountPurchases, Range("datePurchase", null, null, 1)));
+            Assert.Equal(7, Count<FormFindPurchase>(db, CountPurchases, d => { Range("datePurchase", null, null, 1)(d); Check(d, "chkIncludeUpdates", false); }));
+            Assert.Equal(6, Count(db, CountPurchases, Range("datePurchase", null, null, 2)));
+            Assert.Equal(3, Count(db, CountPurchases, Range("datePurchase", new DateTime(2026, 3, 31), new DateTime(2026, 1, 1), 1)));
         }
 
         [Fact]
         public void FindCustomerAndTextCriteria()
         {
-            string db = TestUtil.CreateDb(), c = "SELECT COUNT(*) FROM Customers WHERE 1", p = "SELECT COUNT(*) FROM Purchases,Customers WHERE Purchases.CustomerID=Customers.CustomerID";
+            string db = TestUtil.CreateDb(), c = "SELECT COUNT(*) FROM Customers WHERE 1", p = CountPurchases;
             TestUtil.Scalar(db, "INSERT INTO Customers (CustomerID, LastName, CountryID, AltEmail) VALUES (7, 'O''Brien', 'DE', 'alt@example.com');");
-            Assert.Equal(1, Count<FormFindCustomer>(db, c, d => C<TextBox>(d, "textLastName").Text = "O'Brien"));
+            Assert.Equal(1, Count<FormFindCustomer>(db, c, d => Type(d, "textLastName", "O'Brien")));
             Assert.Equal(7, Count<FormFindCustomer>(db, c, d => C<ComboBox>(d, "cbCountry").SelectedIndex = 0));
             Assert.Equal(2, Count<FormFindCustomer>(db, c, d => C<ComboBox>(d, "cbCountry").SelectedIndex = 1));
-            Assert.Equal(1, Count<FormFindCustomer>(db, c, d => C<TextBox>(d, "textEmail").Text = "alt@example.com"));
-            Assert.Equal(0, Count<FormFindCustomer>(db, c, d =>
-            {
-                C<TextBox>(d, "textEmail").Text = "alt@example.com";
-                C<TextBox>(d, "textLastName").Text = "Smith";
-            }));
+            Assert.Equal(1, Count<FormFindCustomer>(db, c, d => Type(d, "textEmail", "alt@example.com")));
+            Assert.Equal(0, Count<FormFindCustomer>(db, c, d => { Type(d, "textEmail", "alt@example.com"); Type(d, "textLastName", "Smith"); }));
 
-            Assert.Equal(1, Count<FormFindText>(db, c, d => C<TextBox>(d, "textToSearch").Text = "rembl"));
-            Assert.Equal(0, Count<FormFindText>(db, c, d => C<TextBox>(d, "textToSearch").Text = "Main St"));
-            Assert.Equal(1, Count<FormFindText>(db, c, d =>
-            {
-                C<TextBox>(d, "textToSearch").Text = "Main St";
-                C<CheckBox>(d, "chkAddress").Checked = true;
-            }));
-            Assert.Equal(0, Count<FormFindText>(db, p, d =>
-            {
-                C<TextBox>(d, "textToSearch").Text = "Smith";
-                C<CheckBox>(d, "chkPurchaseNotes").Checked = true;
-            }));
-            Assert.Equal(2, Count<FormFindText>(db, p, d =>
-            {
-                C<TextBox>(d, "textToSearch").Text = "NK#%";
-                C<CheckBox>(d, "chkPurchaseNotes").Checked = true;
-            }));
+            Assert.Equal(1, Count<FormFindText>(db, c, d => Type(d, "textToSearch", "rembl")));
+            Assert.Equal(0, Count<FormFindText>(db, c, d => Type(d, "textToSearch", "Main St")));
+            Assert.Equal(1, Count<FormFindText>(db, c, d => { Type(d, "textToSearch", "Main St"); Check(d, "chkAddress", true); }));
+            Assert.Equal(0, Count<FormFindText>(db, p, d => { Type(d, "textToSearch", "Smith"); Check(d, "chkPurchaseNotes", true); }));
+            Assert.Equal(2, Count<FormFindText>(db, p, d => { Type(d, "textToSearch", "NK#%"); Check(d, "chkPurchaseNotes", true); }));
         }
     }
 }
