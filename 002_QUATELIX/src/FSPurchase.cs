@@ -510,8 +510,6 @@ namespace QUATELIX
                     }
                 }
             }
-            // make sure things are OK before we use this
-            CheckRecord(sqlconn, true);
             // true if we got enough columns to make sense
             return lineparts.Length >= 15;
         }

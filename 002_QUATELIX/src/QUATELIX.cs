@@ -163,7 +163,7 @@ namespace QUATELIX
         private Boolean ProcessFieldIgnorePunct(ref String newVal, String oldVal)
         {
             if (StripPunctuation(newVal) == StripPunctuation(oldVal))
-                return false;
+                newVal = oldVal;
             return ProcessField(ref newVal, oldVal);
         }
 

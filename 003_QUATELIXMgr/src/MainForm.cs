@@ -866,6 +866,10 @@ namespace QUATELIXMgr
             bool bImported = false;
             string sImportError = null;
             try {
+                // Checked here, inside the try, so a line that fails the check is rejected alone
+                // and the import goes on.
+                purchase.CheckRecord(sqlconn, true);
+
                 // Consecutive lines for the same customer reuse the customer found or written for
                 // the previous line, so only the first line of a run goes through the email/phone
                 // update. Both caches must be set; an error on the previous line clears
