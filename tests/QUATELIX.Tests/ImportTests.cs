@@ -161,6 +161,7 @@ namespace QUATELIX.Tests
                 Assert.Equal(6L, Count(db, "Customers"));
                 Assert.Equal(2L, Count(db, "Purchases WHERE CustomerID=1 AND PurchaseDate='2026-12-06'"));
             }
+            File.Delete(rejects);
         }
 
         static string[] Texts(ListView lv)
@@ -226,6 +227,7 @@ namespace QUATELIX.Tests
                     Assert.Equal(80.0, TestUtil.Scalar(db, "SELECT Cost FROM Purchases WHERE CustomerID=1 AND ProductID='VWR' AND PurchaseDate='2026-12-07' AND Quantity=4"));
                     form.Close();
                 }
+                settings.Reload();
                 using (MainForm form = Start(db)) {
                     Assert.Equal(order, Texts(TestUtil.Get<ListView>(form, "lvColumns")));
                     Assert.Equal(others, Texts(TestUtil.Get<ListView>(form, "lvAvailColumns")));
