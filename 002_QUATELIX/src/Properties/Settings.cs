@@ -13,6 +13,17 @@ namespace QUATELIX.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Mono saves a setting never assigned in this run as empty, which would blank the Exp_*
+        /// names when FSUtils.Encrypt saves a new PWD_Key; so every value is assigned back first.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (global::System.Configuration.SettingsProperty property in Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("%Company%")]
         public string Exp_Company

@@ -1,7 +1,8 @@
 namespace QUATELIXMgr.Properties
 {
     /// <summary>
-    /// User settings of the program: the main window, the query panel and the import columns.
+    /// User settings of the program: the main window, the query panel, the import columns and the
+    /// e-mail dialog. Smtp_Password holds the password as FSUtils.Encrypt gives it.
     /// </summary>
     internal sealed class Settings : global::System.Configuration.ApplicationSettingsBase
     {
@@ -50,6 +51,62 @@ namespace QUATELIXMgr.Properties
         {
             get { return (string)this["OtherColumns"]; }
             set { this["OtherColumns"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Email_From
+        {
+            get { return (string)this["Email_From"]; }
+            set { this["Email_From"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Email_Subject
+        {
+            get { return (string)this["Email_Subject"]; }
+            set { this["Email_Subject"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Email_Body
+        {
+            get { return (string)this["Email_Body"]; }
+            set { this["Email_Body"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Smtp_Server
+        {
+            get { return (string)this["Smtp_Server"]; }
+            set { this["Smtp_Server"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("25")]
+        public int Smtp_Port
+        {
+            get { return (int)this["Smtp_Port"]; }
+            set { this["Smtp_Port"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Smtp_User
+        {
+            get { return (string)this["Smtp_User"]; }
+            set { this["Smtp_User"] = value; }
+        }
+
+        [global::System.Configuration.UserScopedSettingAttribute()]
+        [global::System.Configuration.DefaultSettingValueAttribute("")]
+        public string Smtp_Password
+        {
+            get { return (string)this["Smtp_Password"]; }
+            set { this["Smtp_Password"] = value; }
         }
     }
 }

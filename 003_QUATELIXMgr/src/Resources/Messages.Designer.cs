@@ -78,5 +78,10 @@ namespace QUATELIXMgr.Resources
         {
             get { return ResourceManager.GetString("Same"); }
         }
+
+        internal static string Email_Sent
+        {
+            get { return ResourceManager.GetString("Email_Sent"); }
+        }
     }
 }
