@@ -83,5 +83,10 @@ namespace QUATELIXMgr.Resources
         {
             get { return ResourceManager.GetString("Export_Filter"); }
         }
+
+        internal static string Email_Sent
+        {
+            get { return ResourceManager.GetString("Email_Sent"); }
+        }
     }
 }
