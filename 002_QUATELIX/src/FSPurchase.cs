@@ -701,7 +701,6 @@ namespace QUATELIX
                     dataTable.Columns.Add(Messages.PDF_Num_Copies, typeof(int));
                     dataTable.Columns.Add(Messages.PDF_Price);
 
-                    FSPurchase purchaseInfo = new FSPurchase();
                     FSProduct productInfo = new FSProduct();
                     DataRow row;
                     Double dblTotal = 0;
@@ -711,10 +710,9 @@ namespace QUATELIX
                     String strPrevOrderNum = "";
                     for (int nRow = 0; nRow < nRows; nRow++)
                     {
-                        // One FSPurchase is reused for every row. ReadFromTable fills purchase
-                        // date and customer id only while they are still unset, so those keep the
-                        // first row's values; cost, tax, fee and expiration keep the previous
-                        // row's value when a cell is empty.
+                        // Each row is read into a fresh FSPurchase, so an empty cost, fee or
+                        // reseller cell is not taken over from the previous row.
+                        FSPurchase purchaseInfo = new FSPurchase();
                         purchaseInfo.ReadFromTable(ds.Tables[0], nRow);
 
                         // The first positive reseller id found among the rows wins unless the

@@ -78,5 +78,24 @@ namespace QUATELIXMgr.Resources
         {
             get { return ResourceManager.GetString("Same"); }
         }
+        internal static string PDF_Filter
+        {
+            get { return ResourceManager.GetString("PDF_Filter"); }
+        }
+
+        internal static string PDF_Order_Number
+        {
+            get { return ResourceManager.GetString("PDF_Order_Number"); }
+        }
+
+        internal static string PDF_Customer_PO
+        {
+            get { return ResourceManager.GetString("PDF_Customer_PO"); }
+        }
+
+        internal static string Sold_To
+        {
+            get { return ResourceManager.GetString("Sold_To"); }
+        }
     }
 }
