@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Configuration;
 using System.Data;
 using System.Diagnostics;
 using System.IO;
@@ -14,15 +13,6 @@ namespace QUATELIX.Tests
     {
         const string Query = "SELECT PurchaseDate,ProductID,Quantity,Expiration,OrderNumber,Customers.* FROM Purchases,Customers " +
             "WHERE Purchases.CustomerID=Customers.CustomerID AND Customers.CustomerID={0} AND PurchaseDate=\"{1}\";";
-
-        public PdfTests()
-        {
-            // The user.config that all test runs share may hold empty export variables (saved by
-            // Mono for unread settings); those are put back to their defaults in memory only.
-            foreach (SettingsProperty p in Properties.Settings.Default.Properties)
-                if (p.Name.StartsWith("Exp_") && String.IsNullOrWhiteSpace((string)Properties.Settings.Default[p.Name]))
-                    Properties.Settings.Default[p.Name] = p.DefaultValue;
-        }
 
         /// <summary>
         /// Runs the query, picks the grid row and makes the receipt/invoice; the fields form and

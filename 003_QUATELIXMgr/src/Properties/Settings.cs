@@ -13,6 +13,17 @@ namespace QUATELIXMgr.Properties
             get { return defaultInstance; }
         }
 
+        /// <summary>
+        /// Mono saves a setting never assigned in this run as empty, which would blank the e-mail
+        /// settings when the main window saves its own; so every value is assigned back first.
+        /// </summary>
+        public override void Save()
+        {
+            foreach (global::System.Configuration.SettingsProperty property in Properties)
+                this[property.Name] = this[property.Name];
+            base.Save();
+        }
+
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Configuration.DefaultSettingValueAttribute("False")]
         public bool Show_Query
