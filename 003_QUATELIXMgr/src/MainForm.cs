@@ -964,7 +964,7 @@ namespace QUATELIXMgr
                     lastCustomerInDatabase = null;
                 }
                 else {
-                    lastCustomerInDatabase = purchase.customer;
+                    lastCustomerInDatabase = new FSCustomer(purchase.customer);
                 }
             }
             return bImported ;
