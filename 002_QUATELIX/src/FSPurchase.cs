@@ -162,9 +162,8 @@ namespace QUATELIX
             char[] separators = new char[] { ';', ',', ' ' };
             if (customer.email.IndexOfAny(separators) > -1)
             {
-                String[] saEmails = customer.email.Split(separators);
-                // Two parts split into main and alternate e-mail. A pair separated by ", " splits
-                // into three parts, one of them empty, and so takes the next branch.
+                String[] saEmails = customer.email.Split(separators, StringSplitOptions.RemoveEmptyEntries);
+                // Two parts, however they are separated, split into main and alternate e-mail.
                 if (saEmails.Length == 2)
                 {
                     // most common case
@@ -267,7 +266,7 @@ namespace QUATELIX
                 int nMonthsUpdate = productInfo.monthsUpdate; // update subscription offset
                 // Update .NET C#_1.0 Pro 1.4.8 $24.99 Nov-22-2011 Update .NET C#_1.0 Pro 1.4.8 $24.99 Nov-22-2012
                 ResolveUserForm rform = new ResolveUserForm();
-                rform.BaseQueryText = "SELECT Purchases.ProductID AS ProductID,Customers.* FROM Purchases,Customers " +
+                rform.QueryText = "SELECT Purchases.ProductID AS ProductID,Customers.* FROM Purchases,Customers " +
                     "WHERE Purchases.CustomerID=Customers.CustomerID AND ";
                 // A single update source gives "ProductID=x"; several give "ProductID IN (x, y)".
                 // The outer parenthesis opened here is closed after the loop in both cases.
@@ -315,12 +314,12 @@ namespace QUATELIX
                 {
                     strCustomerInfo += String.Format(" AND LastName=\"{0}\"", EscapeQuotes(customer.lastName));
                 }
-                // we must use an altered query to use SQUL UNION
-                rform.BaseQueryText = rform.BaseQueryText + strProductInfo + strCustomerInfo +
+                // we must use an altered query to use SQUL UNION; Find customer keeps the plain
+                // BaseQueryText
+                rform.QueryText = rform.QueryText + strProductInfo + strCustomerInfo +
                     " UNION SELECT CompositeProducts.IncludedProduct AS ProductID,Customers.* FROM CompositeProducts,Purchases,Customers " +
                     "WHERE Purchases.CustomerID=Customers.CustomerID AND (Purchases.ProductID=CompositeProducts.ProductID) AND ";
-                rform.BaseQueryText = rform.BaseQueryText + strProductInfo + strCustomerInfo + ";";
-                rform.QueryText = rform.BaseQueryText;
+                rform.QueryText = rform.QueryText + strProductInfo.Replace("Purchases.ProductID", "CompositeProducts.IncludedProduct") + strCustomerInfo + ";";
                 rform.AllowAdd = false;
                 // I'm assuming that we're OK to rely on the Purchase Date & expiration info from the import data
                 if ((nMonthsUpdate > 0) && (expirationDate == DateTime.MinValue))
@@ -860,8 +859,8 @@ namespace QUATELIX
             strValues = strValues + ", " + quantity;
 
             // Fields still at their negative-infinity or MinValue marker are left out of the
-            // insert, as are empty notes and order number, so the database default applies; the
-            // reseller id is never written here.
+            // insert, as are empty notes and order number and a reseller id that is not positive,
+            // so the database default applies.
             if (!Double.IsNegativeInfinity(cost))
             {
                 strQuery += ", \"Cost\"";
@@ -895,6 +894,12 @@ namespace QUATELIX
                 strQuery += ", \"OrderNumber\"";
                 strValues = strValues + ", @OrderNumber";
                 cmd.Parameters.AddWithValue("@OrderNumber", orderNumber);
+            }
+            if (resellerId > 0)
+            {
+                strQuery += ", \"ResellerID\"";
+                strValues = strValues + ", @ResellerID";
+                cmd.Parameters.AddWithValue("@ResellerID", resellerId);
             }
             strQuery = strQuery + strValues + ");";
             cmd.CommandText = strQuery;

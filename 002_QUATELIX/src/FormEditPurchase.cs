@@ -574,9 +574,10 @@ namespace QUATELIX
                     }
                 }
                 // A record without a purchase date holds only buyer details, so the purchase tab
-                // is dropped.
+                // is dropped, after the customer tab is selected so that it is drawn.
                 if (this.m_purchase.purchaseDate == DateTime.MinValue)
                 {
+                    this.tabControl1.SelectedTab = this.tabCustomer;
                     this.tabControl1.TabPages.Remove(this.tabPurchase);
                 }
                 else

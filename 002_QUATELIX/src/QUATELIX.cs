@@ -104,7 +104,7 @@ namespace QUATELIX
             FSUtils.SetCell(lv, lvi, this.fax, "Fax");
             FSUtils.SetCell(lv, lvi, this.workPhone, "WorkPhone");
             FSUtils.SetCell(lv, lvi, this.mobile, "Mobile");
-            FSUtils.SetCell(lv, lvi, this.custNote, "Notes");
+            FSUtils.SetCell(lv, lvi, this.custNote, "Comments");
 
             if (bNewEntry)
             {

@@ -164,7 +164,7 @@ namespace QUATELIX
             {
                 if (form.CommandText.Length > 0)
                 {
-                    txtQuery.Text = BaseQueryText + " AND " + form.CommandText + " ORDER BY PurchaseDate DESC;";
+                    txtQuery.Text = BaseQueryText + " AND (" + form.CommandText + ") ORDER BY PurchaseDate DESC;";
                 }
                 else
                 {
@@ -255,7 +255,7 @@ namespace QUATELIX
 
                             if (SelectedCustomer == null)
                             {
-                                if (testCustomer.IsRecordTheSame(purchase.customer))
+                                if (purchase.customer.IsRecordTheSame(testCustomer))
                                 {
                                     SelectedCustomer = testCustomer;
                                     item.Selected = true;

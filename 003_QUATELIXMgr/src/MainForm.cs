@@ -69,11 +69,15 @@ namespace QUATELIXMgr
                     
                     if( opnfiledlg.ShowDialog() == DialogResult.OK ) {
                         string sTitle = this.Text;
+                        int iSep = sTitle.IndexOf(TITLE_SEP);
+                        if( iSep > -1 ) {
+                            sTitle = sTitle.Substring(0, iSep);
+                        }
 
                         dbName = opnfiledlg.FileName;
-                        // The path follows TITLE_SEP. Closing cuts the title at the first
-                        // TITLE_SEP, which also drops names chained by repeated opens, so the base
-                        // title must not contain " - ".
+                        // The path follows TITLE_SEP, in place of the one opened before. Closing
+                        // cuts the title at the first TITLE_SEP, so the base title must not
+                        // contain " - ".
                         this.Text = sTitle + TITLE_SEP + dbName;
                         UpdateMenus();
 
@@ -185,6 +189,7 @@ namespace QUATELIXMgr
                 // This probably means we are running for the first time, so
                 // we'll go ahead and use the database, load the query and execute it
                 dbName = Path.Combine(sExecPath,"SampleDb.s3db");
+                this.Text += TITLE_SEP + dbName;
                 try {
                     using (StreamReader sr = new StreamReader(SelectFile, FSUtils.GetFileEncoding(SelectFile)) ) {
                         string sQuery = sr.ReadToEnd();
@@ -238,9 +243,8 @@ namespace QUATELIXMgr
         #region Query
 
         /// <summary>
-        /// Only text that starts with "SELECT " after leading whitespace (any case, with a space
-        /// after it) fills the grid. Anything else, including SELECT followed by a newline, runs as
-        /// a non-query and only reports that it ran.
+        /// Only text that starts with SELECT and white space after leading whitespace (any case)
+        /// fills the grid. Anything else runs as a non-query and only reports that it ran.
         /// </summary>
         private void btnExecute_Click(object sender, EventArgs e)
         {
@@ -253,7 +257,7 @@ namespace QUATELIXMgr
 
                 string stext = String.Format("{0}", rchtxtQuery.Text);
                 stext = stext.TrimStart();
-                if (stext.ToUpper().StartsWith("SELECT ")) {
+                if (System.Text.RegularExpressions.Regex.IsMatch(stext, @"^SELECT\s", System.Text.RegularExpressions.RegexOptions.IgnoreCase)) {
                     dataAdapter = new SQLiteDataAdapter(stext, conn);
                     DataSet ds = new DataSet();
                     dataAdapter.Fill(ds);

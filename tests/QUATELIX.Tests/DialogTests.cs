@@ -87,12 +87,15 @@ namespace QUATELIX.Tests
             using (MainForm form = Start(out string db))
             {
                 Form dlg = null;
+                bool drawn = false;
                 List<string> titles = new List<string>();
                 List<string> shown = TestUtil.Expect(
                     f =>
                     {
                         dlg = f;
+                        drawn = C<TextBox>(f, "textLastName").Visible;
                         Type(f, "textLastName", "Newman");
+                        Type(f, "textEmail", "a@x.com, b@y.com");
                         Type(f, "textStateProvince", "Bavaria");
                         TestUtil.Click(f, "btnSave_Click");
                     },
@@ -110,9 +113,10 @@ namespace QUATELIX.Tests
                     }),
                     m => m.Close());
                 Menu(form, "menuEditAddCustomer");
+                Assert.True(drawn);
                 Assert.Equal(new[] { Messages.Invalid_Country, Messages.Invalid_State_Province }, titles);
                 Assert.Contains(QUATELIXMgr.Resources.Messages.Customer_Added, shown[3]);
-                Assert.Equal("IL|US", TestUtil.Scalar(db, "SELECT Province_State || '|' || CountryID FROM Customers WHERE LastName='Newman'"));
+                Assert.Equal("IL|US|a@x.com|b@y.com", TestUtil.Scalar(db, "SELECT Province_State || '|' || CountryID || '|' || Email || '|' || AltEmail FROM Customers WHERE LastName='Newman'"));
             }
         }
 
@@ -229,11 +233,13 @@ namespace QUATELIX.Tests
                 {
                     shownDate = C<DateTimePicker>(f, "datePurchase").Value;
                     Pick(C<ComboBox>(f, "cbProduct"), "STE - ");
+                    C<NumericUpDown>(f, "spinQty").Value = 2;
+                    Pick(C<ComboBox>(f, "cbReseller"), "Rita Reseller");
                     TestUtil.Click(f, "btnSave_Click");
                 });
                 Menu(form, "menuEditAddPurchase", 0);
                 Assert.Equal(DateTime.Today, shownDate.Date);
-                Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd"), TestUtil.Scalar(db, "SELECT PurchaseDate FROM Purchases WHERE CustomerID=6 AND ProductID='STE'"));
+                Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd") + "|2|5", TestUtil.Scalar(db, "SELECT PurchaseDate || '|' || Quantity || '|' || ResellerID FROM Purchases WHERE CustomerID=6 AND ProductID='STE'"));
 
                 Menu(form, "popupShowAllForCustomer", 0);
                 Assert.Equal(new object[] { "STE", "EDT", "VWR" }, Column(form, "ProductID"));

@@ -84,6 +84,7 @@ namespace QUATELIX.Tests
         public void ExistingCustomerIsTakenSilentlyOrPreselectedWithPreviewAll()
         {
             string db = TestUtil.CreateDb();
+            TestUtil.Scalar(db, "UPDATE Customers SET AltEmail='js@example.org' WHERE CustomerID=1");
             using (MainForm form = Start(db))
             {
                 Assert.Single(Import(form, false, true, new[] { John("VWR", "2026-12-03") }, Close));
@@ -126,17 +127,43 @@ namespace QUATELIX.Tests
             using (MainForm form = Start(db))
             {
                 List<string> listed = new List<string>();
-                Import(form, false, true, new[] { Line("EDTU", "2026-12-15", "Bruce", "Wallace", "8 George St", "Sydney", "NSW", "2000", "AU", "bruce@example.com.au", "") }, f => {
-                    foreach (ListViewItem item in TestUtil.Get<ListView>(f, "listViewUsers").Items) {
+                string[] bundleOwner = null;
+                int found = 0;
+                Import(form, false, true, new[] {
+                    Line("EDTU", "2026-12-15", "Bruce", "Wallace", "8 George St", "Sydney", "NSW", "2000", "AU", "bruce@example.com.au", ""),
+                    Line("EDTU", "2026-12-16", "Marie", "Tremblay", "400 Rue Sainte-Catherine", "Montreal", "QC", "H3B 1A7", "CA", "marie@example.ca", "514-555-0102") }, f => {
+                    ListView users = TestUtil.Get<ListView>(f, "listViewUsers");
+                    foreach (ListViewItem item in users.Items) {
                         if (item.Index > 0 && item.Tag as string == "3") {
                             listed.AddRange(item.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text));
                         }
                     }
+                    // Find customer by any text, then choose Bruce among what it lists.
+                    f.BeginInvoke((Action)(() => {
+                        try {
+                            TestUtil.Click(f, "btnFindCustomer_Click");
+                            found = users.Items.Count - 1;
+                            users.Items.Cast<ListViewItem>().Last(i => i.Tag as string == "3").Selected = true;
+                            Ok(f);
+                        }
+                        catch (Exception) {
+                            f.Close();
+                        }
+                    }));
+                }, f => f.BeginInvoke((Action)(() => TestUtil.Click(f, "btnFindAny_Click"))), f => {
+                    TestUtil.Get<TextBox>(f, "textToSearch").Text = "Wallace";
+                    TestUtil.Click(f, "btnFind_Click");
+                }, Save, f => {
+                    ListView users = TestUtil.Get<ListView>(f, "listViewUsers");
+                    bundleOwner = users.SelectedItems.Cast<ListViewItem>().Select(i => i.Tag + "|" + i.SubItems[users.Columns.IndexOfKey("ProductID")].Text).ToArray();
                     Ok(f);
                 }, Save, Close);
 
                 Assert.Contains("EDT", listed);
+                Assert.Equal(2, found);
                 Assert.Equal("2027-12-31", TestUtil.Scalar(db, "SELECT Expiration FROM Purchases WHERE CustomerID=3 AND ProductID='EDTU' AND PurchaseDate='2026-12-15'"));
+                Assert.Equal(new[] { "2|EDT" }, bundleOwner);
+                Assert.Equal(1L, Count(db, "Purchases WHERE CustomerID=2 AND ProductID='EDTU'"));
             }
         }
 
@@ -149,12 +176,14 @@ namespace QUATELIX.Tests
             using (MainForm form = Start(db))
             {
                 string header = string.Join("\t", TestUtil.Get<ListView>(form, "lvColumns").Items.Cast<ListViewItem>().Select(i => i.Text));
-                string bad = Line("VWR", "2026-12-06", "Zed", "Zulu", "9 Elm St", "Nowhere", "ZZ", "00000", "US", "zed@example.com", "");
+                TestUtil.Get<ListView>(form, "lvColumns").Items.Add("CustomerNotes");
+                string bad = Line("VWR", "2026-12-06", "Zed", "Zulu", "9 Elm St", "Nowhere", "ZZ", "00000", "US", "zed@example.com", "") + "purchase note\tcustomer note";
                 // The bad line follows a parsed one and must not stop the line after it.
                 Assert.Single(Import(form, false, false, new[] { header, John("VWR", "2026-12-06"), bad, John("EDT", "2026-12-06") }, Close));
 
                 ListView list = TestUtil.Get<ListView>(form, "listViewImport");
-                Assert.Equal("Zulu", Assert.Single(list.Items.Cast<ListViewItem>()).SubItems[list.Columns.IndexOfKey("LastName")].Text);
+                ListViewItem rejected = Assert.Single(list.Items.Cast<ListViewItem>());
+                Assert.Equal(new[] { "Zulu", "purchase note", "customer note" }, new[] { "LastName", "Notes", "Comments" }.Select(k => rejected.SubItems[list.Columns.IndexOfKey(k)].Text));
                 string text = File.ReadAllText(rejects, Encoding.Unicode);
                 Assert.Contains(QUATELIX.Messages.Invalid_State_Province + Environment.NewLine + bad, text);
                 Assert.DoesNotContain("ProductID", text);

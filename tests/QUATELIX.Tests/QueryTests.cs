@@ -17,7 +17,7 @@ namespace QUATELIX.Tests
                 RichTextBox query = TestUtil.Get<RichTextBox>(form, "rchtxtQuery");
                 DataGridView grid = TestUtil.Get<DataGridView>(form, "queryGridView");
 
-                query.Text = "  select * FROM Customers;";
+                query.Text = "  select\n* FROM Customers;";
                 TestUtil.Click(form, "btnExecute_Click");
                 Assert.Equal(6, grid.Rows.Count);
 

@@ -20,6 +20,7 @@ namespace QUATELIX.Tests
                 DataGridView grid = TestUtil.Get<DataGridView>(form, "queryGridView");
                 Assert.Equal(10, grid.Rows.Count);
                 Assert.Equal(sample, TestUtil.Get<string>(form, "dbName"));
+                Assert.Equal("QUATELIX Manager - " + sample, form.Text);
             }
         }
 
@@ -52,6 +53,11 @@ namespace QUATELIX.Tests
                 TestUtil.Expect(f => TestUtil.ChooseFile(TestUtil.Get<OpenFileDialog>(form, "opnfiledlg"), db));
                 TestUtil.Get<ToolStripButton>(form, "tbOpenDB").PerformClick();
                 Assert.Equal(title + " - " + db, form.Text);
+
+                string other = TestUtil.CreateDb();
+                TestUtil.Expect(f => TestUtil.ChooseFile(TestUtil.Get<OpenFileDialog>(form, "opnfiledlg"), other));
+                TestUtil.Get<ToolStripButton>(form, "tbOpenDB").PerformClick();
+                Assert.Equal(title + " - " + other, form.Text);
 
                 close.PerformClick();
                 Assert.Equal(title, form.Text);
