@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using System.Data.SQLite;
 using System.IO;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Data;
 using System.Drawing;
 
@@ -257,7 +258,7 @@ namespace QUATELIXMgr
 
                 string stext = String.Format("{0}", rchtxtQuery.Text);
                 stext = stext.TrimStart();
-                if (System.Text.RegularExpressions.Regex.IsMatch(stext, @"^SELECT\s", System.Text.RegularExpressions.RegexOptions.IgnoreCase)) {
+                if (Regex.IsMatch(stext, @"^SELECT\s", RegexOptions.IgnoreCase)) {
                     dataAdapter = new SQLiteDataAdapter(stext, conn);
                     DataSet ds = new DataSet();
                     dataAdapter.Fill(ds);
