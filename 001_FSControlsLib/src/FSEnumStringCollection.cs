@@ -30,16 +30,19 @@ namespace FSControlsLib
 		}
 		public int Next(int celt, [Out][MarshalAs(UnmanagedType.LPArray, ArraySubType=UnmanagedType.LPWStr, SizeParamIndex = 0)] string[] rgelt, IntPtr pceltFetched)
 		{
-			pceltFetched = IntPtr.Zero;
-			while (currentPosition <= m_strings.Count - 1 && pceltFetched.ToInt32() < celt)
+			int fetched = 0;
+			while (currentPosition <= m_strings.Count - 1 && fetched < celt)
 			{
-				rgelt[pceltFetched.ToInt32()] = m_strings[currentPosition];
-				pceltFetched = (IntPtr)(pceltFetched.ToInt32() + 1);
+				rgelt[fetched] = m_strings[currentPosition];
+				++fetched;
 				++currentPosition;
 			}
+			// The count goes to the caller's pointer, which may be null when celt is 1.
+			if (pceltFetched != IntPtr.Zero)
+				Marshal.WriteInt32(pceltFetched, fetched);
 			// Returns 0 only when exactly celt strings were copied, else 1: asking for 3 with 2
 			// left copies 2 and returns 1.
-			return pceltFetched.ToInt32() == celt ? 0 : 1;
+			return fetched == celt ? 0 : 1;
 		}
 		public void Reset()
 		{

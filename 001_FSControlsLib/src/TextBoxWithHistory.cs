@@ -82,13 +82,17 @@ namespace FSControlsLib
 		}
 		~TextBoxWithHistory()
 		{
-			// Save the values of this text box to the global history.
-			foreach (String str in AutoCompleteCustomSource)
+			// Save the values of this text box to the global history. This runs on the finalizer
+			// thread, so the history is locked as Leave locks it on the UI thread.
+			lock (globalHistory)
 			{
-				int nIndex = globalHistory.IndexOf(str);
-				if (nIndex == -1)
+				foreach (String str in AutoCompleteCustomSource)
 				{
-					globalHistory.Add(str);
+					int nIndex = globalHistory.IndexOf(str);
+					if (nIndex == -1)
+					{
+						globalHistory.Add(str);
+					}
 				}
 			}
 		}
@@ -97,10 +101,13 @@ namespace FSControlsLib
 		{
 			// IndexOf compares exact strings, so one value is stored once, but values differing
 			// only in case are both kept.
-			int nIndex = this.AutoCompleteCustomSource.IndexOf(this.Text);
-			if (nIndex == -1)
+			lock (globalHistory)
 			{
-				this.AutoCompleteCustomSource.Add(this.Text);
+				int nIndex = this.AutoCompleteCustomSource.IndexOf(this.Text);
+				if (nIndex == -1)
+				{
+					this.AutoCompleteCustomSource.Add(this.Text);
+				}
 			}
 		}
 		protected override void OnHandleCreated(EventArgs e)

@@ -134,26 +134,28 @@ namespace QUATELIX
                     String strQuery =
                         "SELECT Province_StateID FROM Province_State WHERE " +
                         "(Province_StateID=@StateProvince OR Province_State=@StateProvince) AND CountryID=@Country;";
-                    SQLiteCommand cmd = new SQLiteCommand(strQuery, sqlconn);
-                    cmd.Parameters.AddWithValue("@StateProvince", strStateProvince);
-                    cmd.Parameters.AddWithValue("@Country", strCountry);
-                    SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
-                    DataSet dataSet = new DataSet();
-                    // Exactly one match is needed because the value may match either the ID or the
-                    // full name; zero or several leave the state as it is.
-                    if (da.Fill(dataSet) == 1)
+                    using (SQLiteCommand cmd = new SQLiteCommand(strQuery, sqlconn))
                     {
-                        if (customer.country.Length == 0)
-                            customer.country = "US";
-                        strStateProvince = dataSet.Tables[0].Rows[0][0].ToString();
-                        if (customer.stateProvince != strStateProvince)
-                            customer.stateProvince = strStateProvince;
-                    }
-                    else
-                    {
-                        // invalid State/Province
-                        if (strCountry == "US")
-                            strError = Messages.Invalid_State_Province;
+                        cmd.Parameters.AddWithValue("@StateProvince", strStateProvince);
+                        cmd.Parameters.AddWithValue("@Country", strCountry);
+                        SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
+                        DataSet dataSet = new DataSet();
+                        // Exactly one match is needed because the value may match either the ID or
+                        // the full name; zero or several leave the state as it is.
+                        if (da.Fill(dataSet) == 1)
+                        {
+                            if (customer.country.Length == 0)
+                                customer.country = "US";
+                            strStateProvince = dataSet.Tables[0].Rows[0][0].ToString();
+                            if (customer.stateProvince != strStateProvince)
+                                customer.stateProvince = strStateProvince;
+                        }
+                        else
+                        {
+                            // invalid State/Province
+                            if (strCountry == "US")
+                                strError = Messages.Invalid_State_Province;
+                        }
                     }
                 }
             }
@@ -374,15 +376,17 @@ namespace QUATELIX
         }
         public bool EditRecord(SQLiteConnection sqlconn)
         {
-            FormEditPurchase f = new FormEditPurchase();
-            f.Countries = FSUtils.GetCountries(sqlconn);
-            f.products = FSProduct.GetProducts(sqlconn);
-            f.Text = String.Format(Messages.Editing_Customer, customer.id);
-            ResellerInfo.AddToCombo(f.ResellerCombo, resellerId, sqlconn);
+            using (FormEditPurchase f = new FormEditPurchase())
+            {
+                f.Countries = FSUtils.GetCountries(sqlconn);
+                f.products = FSProduct.GetProducts(sqlconn);
+                f.Text = String.Format(Messages.Editing_Customer, customer.id);
+                ResellerInfo.AddToCombo(f.ResellerCombo, resellerId, sqlconn);
 
-            // set up the editing from the purchase info
-            f.m_purchase = this;
-            return (f.ShowDialog() == DialogResult.OK);
+                // set up the editing from the purchase info
+                f.m_purchase = this;
+                return (f.ShowDialog() == DialogResult.OK);
+            }
         }
         #endregion // Validity Checking
         #region Batch Record Processing
@@ -864,19 +868,20 @@ namespace QUATELIX
             if (!Double.IsNegativeInfinity(cost))
             {
                 strQuery += ", \"Cost\"";
-                // The number is written with the current culture, so a locale with a decimal comma
-                // would produce a different SQL value.
-                strValues = strValues + ", " + cost.ToString();
+                strValues = strValues + ", @Cost";
+                cmd.Parameters.AddWithValue("@Cost", cost);
             }
             if (!Double.IsNegativeInfinity(tax))
             {
                 strQuery += ", \"Tax\"";
-                strValues = strValues + ", " + tax.ToString();
+                strValues = strValues + ", @Tax";
+                cmd.Parameters.AddWithValue("@Tax", tax);
             }
             if (!Double.IsNegativeInfinity(fee))
             {
                 strQuery += ", \"Fee\"";
-                strValues = strValues + ", " + fee.ToString();
+                strValues = strValues + ", @Fee";
+                cmd.Parameters.AddWithValue("@Fee", fee);
             }
             if (expirationDate > DateTime.MinValue)
             {
@@ -931,7 +936,10 @@ namespace QUATELIX
                 if (Double.IsNegativeInfinity(cost))
                     strChanges += "\"Cost\"=null";
                 else
-                    strChanges = strChanges + "\"Cost\"=" + cost.ToString();
+                {
+                    strChanges = strChanges + "\"Cost\"=@Cost";
+                    cmd.Parameters.AddWithValue("@Cost", cost);
+                }
             }
             if (tax != oldRec.tax)
             {
@@ -940,7 +948,10 @@ namespace QUATELIX
                 if (Double.IsNegativeInfinity(tax))
                     strChanges += "\"Tax\"=null";
                 else
-                    strChanges = strChanges + "\"Tax\"=" + tax.ToString();
+                {
+                    strChanges = strChanges + "\"Tax\"=@Tax";
+                    cmd.Parameters.AddWithValue("@Tax", tax);
+                }
             }
             if (fee != oldRec.fee)
             {
@@ -949,7 +960,10 @@ namespace QUATELIX
                 if (Double.IsNegativeInfinity(fee))
                     strChanges += "\"Fee\"=null";
                 else
-                    strChanges = strChanges + "\"Fee\"=" + fee.ToString();
+                {
+                    strChanges = strChanges + "\"Fee\"=@Fee";
+                    cmd.Parameters.AddWithValue("@Fee", fee);
+                }
             }
             if (expirationDate != oldRec.expirationDate)
             {

@@ -38,6 +38,12 @@ namespace QUATELIX
 
 			foreach(Match match in Regex.Matches(text, strPattern))
 			{
+				// The empty match at the end of the text is a field only after a delimiter, as in
+				// "a,"; after "a" it is none.
+				if (match.Length == 0 && match.Index > 0 && !Regex.IsMatch(text[match.Index - 1].ToString(), "[" + delimiters + "]"))
+				{
+					continue;
+				}
 				string strQuoted = match.Groups[1].Value;
 				string strUnquoted = match.Groups[2].Value;
 
@@ -131,13 +137,15 @@ namespace QUATELIX
 		{
 			if (sqlconn != null)
 			{
-				SQLiteCommand cmd = new SQLiteCommand("SELECT Country FROM Countries WHERE CountryID=@CountryID;", sqlconn);
-				cmd.Parameters.AddWithValue("@CountryID", strValue.ToUpper());
-				SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
-				DataSet ds = new DataSet();
-				if (da.Fill(ds) == 1)
+				using (SQLiteCommand cmd = new SQLiteCommand("SELECT Country FROM Countries WHERE CountryID=@CountryID;", sqlconn))
 				{
-					return ds.Tables[0].Rows[0][0].ToString();
+					cmd.Parameters.AddWithValue("@CountryID", strValue.ToUpper());
+					SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
+					DataSet ds = new DataSet();
+					if (da.Fill(ds) == 1)
+					{
+						return ds.Tables[0].Rows[0][0].ToString();
+					}
 				}
 			}
 
@@ -295,14 +303,16 @@ namespace QUATELIX
 			}
 			if (sqlconn != null)
 			{
-				SQLiteCommand cmd = new SQLiteCommand("SELECT CountryID FROM Countries WHERE Country=@Country OR CountryID=@CountryID;", sqlconn);
-				cmd.Parameters.AddWithValue("@Country", FSUtils.CapitalizeWords(strValue));
-				cmd.Parameters.AddWithValue("@CountryID", strValue.ToUpper());
-				SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
-				DataSet ds = new DataSet();
-				if (da.Fill(ds) == 1)
+				using (SQLiteCommand cmd = new SQLiteCommand("SELECT CountryID FROM Countries WHERE Country=@Country OR CountryID=@CountryID;", sqlconn))
 				{
-					return ds.Tables[0].Rows[0][0].ToString();
+					cmd.Parameters.AddWithValue("@Country", FSUtils.CapitalizeWords(strValue));
+					cmd.Parameters.AddWithValue("@CountryID", strValue.ToUpper());
+					SQLiteDataAdapter da = new SQLiteDataAdapter(cmd);
+					DataSet ds = new DataSet();
+					if (da.Fill(ds) == 1)
+					{
+						return ds.Tables[0].Rows[0][0].ToString();
+					}
 				}
 			}
 			else
@@ -374,7 +384,7 @@ namespace QUATELIX
 			// *** Detect byte order mark if any - otherwise assume default
 			System.Text.Encoding enc = System.Text.Encoding.Default;
 			byte[] buffer = new byte[5];
-			FileStream file = new FileStream(srcFile, FileMode.Open);
+			FileStream file = new FileStream(srcFile, FileMode.Open, FileAccess.Read);
 			file.Read(buffer, 0, 5);
 			file.Close();
 
@@ -385,7 +395,7 @@ namespace QUATELIX
 			else if ( buffer[0] == 0xfe && buffer[1] == 0xff )
 				enc = System.Text.Encoding.BigEndianUnicode;
 			else if ( buffer[0] == 0      && buffer[1] == 0      && buffer[2] == 0xfe  && buffer[3]  ==0xff)
-				enc = System.Text.Encoding.UTF32;
+				enc = new System.Text.UTF32Encoding(true, true);
 			else if ( buffer[0] == 0x2b && buffer[1] == 0x2f && buffer[2] == 0x76  )
 				enc = System.Text.Encoding.UTF7;	
 			

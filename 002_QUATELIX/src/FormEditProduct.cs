@@ -282,7 +282,11 @@ namespace QUATELIX
                 txtProductID.Enabled = false;
 
                 if (product.updates != null && product.updates.Count > 0)
+                {
+                    // the upgraded product is checked, and its link replaced on save
+                    updatedProduct = product.updates[0].updateProduct;
                     cbType.SelectedIndex = 1; // Update
+                }
                 else
                 {
                     // load bundled

@@ -450,6 +450,11 @@ namespace QUATELIX
 
         private void btnSave_Click(object sender, EventArgs e)
         {
+            // The amounts are read first, so text that is not a number throws before any field of
+            // the record is written.
+            double cost = this.textCost.Text.Length > 0 ? Convert.ToDouble(this.textCost.Text) : 0;
+            double tax = this.textTax.Text.Length > 0 ? Convert.ToDouble(this.textTax.Text) : 0;
+            double fee = this.textFee.Text.Length > 0 ? Convert.ToDouble(this.textFee.Text) : 0;
             this.m_purchase.customer.firstName = this.textFirstName.Text;
             this.m_purchase.customer.lastName = this.textLastName.Text;
             this.m_purchase.customer.company = this.textCompany.Text;
@@ -510,18 +515,18 @@ namespace QUATELIX
                 this.m_purchase.notes = this.txtPurchaseNote.Text;
                 this.m_purchase.orderNumber = this.textOrderNumber.Text;
                 // An empty box keeps the stored value. Text must parse as a double in the current
-                // culture, or Convert throws before the dialog closes.
+                // culture, or Convert throws above before the dialog closes.
                 if (this.textCost.Text.Length > 0)
                 {
-                    this.m_purchase.cost = Convert.ToDouble(this.textCost.Text);
+                    this.m_purchase.cost = cost;
                 }
                 if (this.textTax.Text.Length > 0)
                 {
-                    this.m_purchase.tax = Convert.ToDouble(this.textTax.Text);
+                    this.m_purchase.tax = tax;
                 }
                 if (this.textFee.Text.Length > 0)
                 {
-                    this.m_purchase.fee = Convert.ToDouble(this.textFee.Text);
+                    this.m_purchase.fee = fee;
                 }
             }
             base.DialogResult = DialogResult.OK;

@@ -405,14 +405,16 @@ namespace QUATELIX
         /// </summary>
         private void btnFindAny_Click(object sender, EventArgs e)
         {
-            FormFindText findForm = new FormFindText();
-            findForm.CanShowPurchasesCheckBox = CanShowPurchasesCheckBox;
-            if (findForm.ShowDialog(this) == DialogResult.OK)
+            using (FormFindText findForm = new FormFindText())
             {
-                CommandText = findForm.CommandText;
-                ShowPurchases = findForm.ShowPurchases;
-                DialogResult = DialogResult.OK;
-                Close();
+                findForm.CanShowPurchasesCheckBox = CanShowPurchasesCheckBox;
+                if (findForm.ShowDialog(this) == DialogResult.OK)
+                {
+                    CommandText = findForm.CommandText;
+                    ShowPurchases = findForm.ShowPurchases;
+                    DialogResult = DialogResult.OK;
+                    Close();
+                }
             }
         }
     }

@@ -620,12 +620,14 @@ namespace QUATELIX
                 return true; // No change
             strCmd = "UPDATE Customers SET " + strCmd + " WHERE CustomerID=" + this.id.ToString() + ";";
 
-            SQLiteCommand cmd = new SQLiteCommand(strCmd, sqlconn);
-            cmd.Parameters.AddRange(parms.ToArray());
-            int nRows = cmd.ExecuteNonQuery();
-            if (nRows == 1)
-                return true;
-            return false;
+            using (SQLiteCommand cmd = new SQLiteCommand(strCmd, sqlconn))
+            {
+                cmd.Parameters.AddRange(parms.ToArray());
+                int nRows = cmd.ExecuteNonQuery();
+                if (nRows == 1)
+                    return true;
+                return false;
+            }
         }
 
         /// <summary>

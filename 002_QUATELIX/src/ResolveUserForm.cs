@@ -96,8 +96,8 @@ namespace QUATELIX
                 txtQuery.Text = QueryText;
                 this.btnExecute_Click(sender, e);
 
-                // second query, find last name
-                if (SelectedCustomer == null)
+                // second query, find last name, which a preset QueryText skips as FindCustomer does
+                if (SelectedCustomer == null && QueryText.Length == 0)
                 {
                     txtQuery.Text = string.Format("SELECT * FROM Customers WHERE LastName={0} ORDER BY FirstName;", SqlLiteral(purchase.customer.lastName));
                     this.btnExecute_Click(null, new EventArgs());

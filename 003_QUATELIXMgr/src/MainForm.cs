@@ -171,13 +171,13 @@ namespace QUATELIXMgr
 
             // Saved by GetColString with "\r\n", so splitting on '\n' and trimming turns
             // "Name\r\nEmail" into "Name" and "Email".
-            string[] aColumns = Properties.Settings.Default.ImportColumns.Split('\n');
+            string[] aColumns = Properties.Settings.Default.ImportColumns.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             
             foreach( string s in aColumns ) {
                 lvColumns.Items.Add(s.Trim());
             }
 
-            aColumns = Properties.Settings.Default.OtherColumns.Split('\n');
+            aColumns = Properties.Settings.Default.OtherColumns.Split(new char[] { '\n' }, StringSplitOptions.RemoveEmptyEntries);
             foreach( string s in aColumns ) {
                 lvAvailColumns.Items.Add(s.Trim());
             }
@@ -254,31 +254,34 @@ namespace QUATELIXMgr
                 if (!GetDb()) {
                     return;
                 }
-                SQLiteConnection conn = OpenConnection(dbName);
+                using (SQLiteConnection conn = OpenConnection(dbName)) {
+                    string stext = String.Format("{0}", rchtxtQuery.Text);
+                    stext = stext.TrimStart();
+                    if (Regex.IsMatch(stext, @"^SELECT\s", RegexOptions.IgnoreCase)) {
+                        DataSet ds = new DataSet();
+                        // Disposed once the data is read, so no statement stays open.
+                        using (dataAdapter = new SQLiteDataAdapter(stext, conn)) {
+                            dataAdapter.Fill(ds);
+                        }
 
-                string stext = String.Format("{0}", rchtxtQuery.Text);
-                stext = stext.TrimStart();
-                if (Regex.IsMatch(stext, @"^SELECT\s", RegexOptions.IgnoreCase)) {
-                    dataAdapter = new SQLiteDataAdapter(stext, conn);
-                    DataSet ds = new DataSet();
-                    dataAdapter.Fill(ds);
+                        // Refresh the grid
+                        queryGridView.DataSource = null;
+                        // DataSource was cleared first so the grid drops the old columns before
+                        // binding the new result.
+                        queryGridView.DataSource = ds;
+                        // When the text holds several statements, only the first result table is
+                        // shown.
+                        queryGridView.DataMember = ds.Tables[0].TableName;
 
-                    // Refresh the grid
-                    queryGridView.DataSource = null;
-                    // DataSource was cleared first so the grid drops the old columns before
-                    // binding the new result.
-                    queryGridView.DataSource = ds;
-                    // When the text holds several statements, only the first result table is
-                    // shown.
-                    queryGridView.DataMember = ds.Tables[0].TableName;
-
-                    UpdateMenus() ;
-                }
-                else {
-                    SQLiteCommand command = new SQLiteCommand(stext, conn);
-                    command.ExecuteNonQuery();
-                    conn.Close();
-                    MessageBox.Show(Resources.Messages.Query_Executed);
+                        UpdateMenus() ;
+                    }
+                    else {
+                        using (SQLiteCommand command = new SQLiteCommand(stext, conn)) {
+                            command.ExecuteNonQuery();
+                        }
+                        conn.Close();
+                        MessageBox.Show(Resources.Messages.Query_Executed);
+                    }
                 }
             }
             catch( Exception exc ) {
@@ -351,7 +354,10 @@ namespace QUATELIXMgr
         
         private void queryGridView_CellDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
-            OpenRow(sender, e.RowIndex);
+            // A header has row index -1 and opens nothing.
+            if (e.RowIndex > -1) {
+                OpenRow(sender, e.RowIndex);
+            }
         }
 
         /// <summary>
@@ -363,21 +369,21 @@ namespace QUATELIXMgr
             if (queryGridView.Columns["CustomerID"] != null) {
                 try {
                     // Open the database
-                    SQLiteConnection sqlconn = OpenConnection(dbName);
-
-                    // Create a purchase record
-                    FSPurchase purchase = GetPurchaseFromRow(sqlconn, queryGridView.Rows[row]);
-                    if (purchase != null) {
-                        // The copy keeps the values before editing, for the Update calls to
-                        // compare against.
-                        FSPurchase oldpurchase = new FSPurchase(purchase);
-                        // Edit the purchase (also edits the customer)
-                        if (purchase.EditRecord(sqlconn) && purchase.customer.Update(oldpurchase.customer, sqlconn)) {
-                            // A row without purchase data loads only the customer, so only the
-                            // customer is written.
-                            if (!purchase.Valid || purchase.Update(oldpurchase, sqlconn)) {
-                                // Refresh grid
-                                btnExecute_Click(sender, new EventArgs());
+                    using (SQLiteConnection sqlconn = OpenConnection(dbName)) {
+                        // Create a purchase record
+                        FSPurchase purchase = GetPurchaseFromRow(sqlconn, queryGridView.Rows[row]);
+                        if (purchase != null) {
+                            // The copy keeps the values before editing, for the Update calls to
+                            // compare against.
+                            FSPurchase oldpurchase = new FSPurchase(purchase);
+                            // Edit the purchase (also edits the customer)
+                            if (purchase.EditRecord(sqlconn) && purchase.customer.Update(oldpurchase.customer, sqlconn)) {
+                                // A row without purchase data loads only the customer, so only the
+                                // customer is written.
+                                if (!purchase.Valid || purchase.Update(oldpurchase, sqlconn)) {
+                                    // Refresh grid
+                                    btnExecute_Click(sender, new EventArgs());
+                                }
                             }
                         }
                     }
@@ -396,32 +402,32 @@ namespace QUATELIXMgr
             // Open a dialog to add a customer
             FSPurchase purchase = new FSPurchase();
             try {
-                SQLiteConnection sqlconn = OpenConnection(dbName);
-
-                FormEditPurchase dlg = new FormEditPurchase();
-                ResellerInfo.AddToCombo(dlg.ResellerCombo, purchase.resellerId, sqlconn);
-                dlg.Countries = FSUtils.GetCountries(sqlconn);
-                dlg.m_purchase = purchase;
-                dlg.Text = Resources.Messages.Add_Customer;
-                // Stays off until the next import sets it from the checkbox.
-                FSPurchase.displayErrors = false;
-                // Shows the dialog again until the customer is inserted. A false from CheckRecord
-                // or Insert reopens it; an exception asks whether to retry.
-                while (dlg.ShowDialog() == DialogResult.OK) {
-                    try {
-                        // check for email match with ? result when importing
-                        if (purchase.CheckRecord(sqlconn, true) && purchase.customer.Insert(sqlconn)) {
-                            MessageBox.Show(Resources.Messages.Customer_Added);
-                            break;
+                using (SQLiteConnection sqlconn = OpenConnection(dbName)) {
+                    FormEditPurchase dlg = new FormEditPurchase();
+                    ResellerInfo.AddToCombo(dlg.ResellerCombo, purchase.resellerId, sqlconn);
+                    dlg.Countries = FSUtils.GetCountries(sqlconn);
+                    dlg.m_purchase = purchase;
+                    dlg.Text = Resources.Messages.Add_Customer;
+                    // Stays off until the next import sets it from the checkbox.
+                    FSPurchase.displayErrors = false;
+                    // Shows the dialog again until the customer is inserted. A false from CheckRecord
+                    // or Insert reopens it; an exception asks whether to retry.
+                    while (dlg.ShowDialog() == DialogResult.OK) {
+                        try {
+                            // check for email match with ? result when importing
+                            if (purchase.CheckRecord(sqlconn, true) && purchase.customer.Insert(sqlconn)) {
+                                MessageBox.Show(Resources.Messages.Customer_Added);
+                                break;
+                            }
                         }
-                    }
-                    catch (Exception exc) {
-                        if (MessageBox.Show(this, exc.Message + Resources.Messages.Try_Again, exc.Message, MessageBoxButtons.YesNo) != DialogResult.Yes) {
-                            break;
-                        }
-                        else {
-                            // On retry the dialog title shows the last error.
-                            dlg.Text = exc.Message;
+                        catch (Exception exc) {
+                            if (MessageBox.Show(this, exc.Message + Resources.Messages.Try_Again, exc.Message, MessageBoxButtons.YesNo) != DialogResult.Yes) {
+                                break;
+                            }
+                            else {
+                                // On retry the dialog title shows the last error.
+                                dlg.Text = exc.Message;
+                            }
                         }
                     }
                 }
@@ -449,29 +455,30 @@ namespace QUATELIXMgr
                 try
                 {
                     // Open the database
-                    SQLiteConnection sqlconn = OpenConnection(dbName);
-
-                    DataGridViewColumn column = queryGridView.Columns["CustomerID"];
-                    // Create a purchase record
-                    if (column != null)
+                    using (SQLiteConnection sqlconn = OpenConnection(dbName))
                     {
-                        FSPurchase purchase = new FSPurchase();
-                        DataGridViewRow row = queryGridView.Rows[gridRow];
-                        // The grid must hold a CustomerID column; its cell text is parsed as an
-                        // int.
-                        int cid = System.Convert.ToInt32(row.Cells["CustomerID"].Value.ToString());
-                        if (purchase.customer.LoadFromDatabase(cid, sqlconn))
+                        DataGridViewColumn column = queryGridView.Columns["CustomerID"];
+                        // Create a purchase record
+                        if (column != null)
                         {
-                            // Create a copy of the original customer
-                            FSCustomer oldcustomer = new FSCustomer(purchase.customer);
-                            // A new purchase is dated today unless the user changes it.
-                            purchase.purchaseDate = DateTime.Today;
-                            // Edit the purchase (also edits the customer)
-                            if (purchase.EditRecord(sqlconn) && purchase.customer.Update(oldcustomer,sqlconn)) {
-                                // Insert the purchase
-                                if (purchase.Insert(sqlconn)) {
-                                    // Refresh grid
-                                    btnExecute_Click(sender, e);
+                            FSPurchase purchase = new FSPurchase();
+                            DataGridViewRow row = queryGridView.Rows[gridRow];
+                            // The grid must hold a CustomerID column; its cell text is parsed as an
+                            // int.
+                            int cid = System.Convert.ToInt32(row.Cells["CustomerID"].Value.ToString());
+                            if (purchase.customer.LoadFromDatabase(cid, sqlconn))
+                            {
+                                // Create a copy of the original customer
+                                FSCustomer oldcustomer = new FSCustomer(purchase.customer);
+                                // A new purchase is dated today unless the user changes it.
+                                purchase.purchaseDate = DateTime.Today;
+                                // Edit the purchase (also edits the customer)
+                                if (purchase.EditRecord(sqlconn) && purchase.customer.Update(oldcustomer,sqlconn)) {
+                                    // Insert the purchase
+                                    if (purchase.Insert(sqlconn)) {
+                                        // Refresh grid
+                                        btnExecute_Click(sender, e);
+                                    }
                                 }
                             }
                         }
@@ -541,23 +548,25 @@ namespace QUATELIXMgr
 
             try
             {
-                SQLiteConnection sqlconn = OpenConnection(dbName);
-                FormFindPurchase dlg = new FormFindPurchase();
-                dlg.Products = FSProduct.GetProducts(sqlconn,false,false);
-                if (dlg.ShowDialog(this) == DialogResult.OK) {
-                    // Inner join: only customers with at least one purchase appear.
-                    string sSelCmd = "SELECT PurchaseDate,ProductID,Quantity,Expiration,OrderNumber,Customers.* ";
-                    string sPurJoin = "FROM Purchases,Customers WHERE Purchases.CustomerID=Customers.CustomerID";
-                    string sOrderBy = " ORDER BY PurchaseDate DESC;";
-                    // CommandText is added as a raw SQL condition; an empty one means no filter.
-                    if (dlg.CommandText.Length > 0) {
-                        rchtxtQuery.Text = sSelCmd + sPurJoin + " AND " + dlg.CommandText + sOrderBy;
-                    }
-                    else {
-                        rchtxtQuery.Text = sSelCmd + sPurJoin + sOrderBy;
-                    }
+                using (SQLiteConnection sqlconn = OpenConnection(dbName))
+                {
+                    FormFindPurchase dlg = new FormFindPurchase();
+                    dlg.Products = FSProduct.GetProducts(sqlconn,false,false);
+                    if (dlg.ShowDialog(this) == DialogResult.OK) {
+                        // Inner join: only customers with at least one purchase appear.
+                        string sSelCmd = "SELECT PurchaseDate,ProductID,Quantity,Expiration,OrderNumber,Customers.* ";
+                        string sPurJoin = "FROM Purchases,Customers WHERE Purchases.CustomerID=Customers.CustomerID";
+                        string sOrderBy = " ORDER BY PurchaseDate DESC;";
+                        // CommandText is added as a raw SQL condition; an empty one means no filter.
+                        if (dlg.CommandText.Length > 0) {
+                            rchtxtQuery.Text = sSelCmd + sPurJoin + " AND " + dlg.CommandText + sOrderBy;
+                        }
+                        else {
+                            rchtxtQuery.Text = sSelCmd + sPurJoin + sOrderBy;
+                        }
 
-                    btnExecute_Click(sender, e);
+                        btnExecute_Click(sender, e);
+                    }
                 }
             }
             catch (Exception exc)
@@ -573,8 +582,9 @@ namespace QUATELIXMgr
                     return;
                 }
                 FormProducts dlg = new FormProducts();
-                dlg.sqlconn = OpenConnection(dbName);
-                dlg.ShowDialog(this);
+                using (dlg.sqlconn = OpenConnection(dbName)) {
+                    dlg.ShowDialog(this);
+                }
             }
             catch (Exception exc) {
                 MessageBox.Show(exc.Message);
@@ -621,30 +631,31 @@ namespace QUATELIXMgr
 
 
             try {
-                SQLiteConnection sqlconn = OpenConnection(dbName);
-                FormFindCustomer dlg = new FormFindCustomer();
-                dlg.Countries = FSUtils.GetCountries(sqlconn);
-                if (dlg.ShowDialog(this) == DialogResult.OK) {
+                using (SQLiteConnection sqlconn = OpenConnection(dbName)) {
+                    FormFindCustomer dlg = new FormFindCustomer();
+                    dlg.Countries = FSUtils.GetCountries(sqlconn);
+                    if (dlg.ShowDialog(this) == DialogResult.OK) {
 
-                    if (dlg.ShowPurchases) {
-                        // The outer join keeps customers without purchases. Their purchase columns
-                        // come back empty, and such rows open as a customer only.
-                        rchtxtQuery.Text = "SELECT PurchaseDate,ProductID,Quantity,Expiration,OrderNumber,Customers.* FROM Customers LEFT OUTER JOIN Purchases ON Customers.CustomerID=Purchases.CustomerID";
-                        if (dlg.CommandText.Length > 0) {
-                            rchtxtQuery.Text += " WHERE " + dlg.CommandText;
-                        }
-                        rchtxtQuery.Text += " ORDER BY PurchaseDate DESC;";
-                    }
-                    else {
-                        if (dlg.CommandText.Length > 0) {
-                            rchtxtQuery.Text = "SELECT * FROM Customers WHERE " + dlg.CommandText + ";";
+                        if (dlg.ShowPurchases) {
+                            // The outer join keeps customers without purchases. Their purchase columns
+                            // come back empty, and such rows open as a customer only.
+                            rchtxtQuery.Text = "SELECT PurchaseDate,ProductID,Quantity,Expiration,OrderNumber,Customers.* FROM Customers LEFT OUTER JOIN Purchases ON Customers.CustomerID=Purchases.CustomerID";
+                            if (dlg.CommandText.Length > 0) {
+                                rchtxtQuery.Text += " WHERE " + dlg.CommandText;
+                            }
+                            rchtxtQuery.Text += " ORDER BY PurchaseDate DESC;";
                         }
                         else {
-                            rchtxtQuery.Text = "SELECT * FROM Customers;";
+                            if (dlg.CommandText.Length > 0) {
+                                rchtxtQuery.Text = "SELECT * FROM Customers WHERE " + dlg.CommandText + ";";
+                            }
+                            else {
+                                rchtxtQuery.Text = "SELECT * FROM Customers;";
+                            }
                         }
-                    }
 
-                    btnExecute_Click(sender, e);
+                        btnExecute_Click(sender, e);
+                    }
                 }
             }
             catch (Exception exc) {
@@ -658,7 +669,7 @@ namespace QUATELIXMgr
             if (gridRow > -1) {
                 try {
                     // Open the database
-                    OpenConnection(dbName);
+                    OpenConnection(dbName).Close();
 
                     if (queryGridView.Columns["CustomerID"] != null) {
                         DataGridViewRow row = queryGridView.Rows[gridRow];
@@ -686,58 +697,60 @@ namespace QUATELIXMgr
                 try
                 {
                     // Open the database
-                    SQLiteConnection sqlconn = OpenConnection(dbName);
-
-                    if (queryGridView.Columns["CustomerID"] != null && queryGridView.Columns["PurchaseDate"] != null)
+                    using (SQLiteConnection sqlconn = OpenConnection(dbName))
                     {
-                        FSPurchase purchase= new FSPurchase();
-                        DataGridViewRow row = queryGridView.Rows[gridRow];
-
-                        int cid = System.Convert.ToInt32(row.Cells["CustomerID"].Value.ToString());
-                        string s = row.Cells["PurchaseDate"].Value.ToString();
-                        // An empty date is a customer row without a purchase, for which no receipt
-                        // can be made.
-                        if (s.Length == 0) {
-                            MessageBox.Show(Resources.Messages.Purchase_Missing);
-                            return;
-                        }
-                        DateTime pdate = DateTime.Parse(s);
-
-                        if (purchase.customer.LoadFromDatabase(cid, sqlconn))
+                        if (queryGridView.Columns["CustomerID"] != null && queryGridView.Columns["PurchaseDate"] != null)
                         {
-                            // Now find other purchases on the same order on that date
-                            int resellerid = -1;
+                            FSPurchase purchase= new FSPurchase();
+                            DataGridViewRow row = queryGridView.Rows[gridRow];
 
-                            // Read in the cart
-                            string sOrderNumber = purchase.orderNumber;
-                            string sPrdList = null;
-                            string sResellerAddr = null;
+                            int cid = System.Convert.ToInt32(row.Cells["CustomerID"].Value.ToString());
+                            string s = row.Cells["PurchaseDate"].Value.ToString();
+                            // An empty date is a customer row without a purchase, for which no receipt
+                            // can be made.
+                            if (s.Length == 0) {
+                                MessageBox.Show(Resources.Messages.Purchase_Missing);
+                                gridRow = -1;
+                                return;
+                            }
+                            DateTime pdate = DateTime.Parse(s);
 
-                            string sNotes = null ;
+                            if (purchase.customer.LoadFromDatabase(cid, sqlconn))
+                            {
+                                // Now find other purchases on the same order on that date
+                                int resellerid = -1;
 
-                            DataTable orderInfo = FSPurchase.LoadOrderInfo(sqlconn, cid, pdate, ref sOrderNumber, ref sPrdList, ref sNotes, ref resellerid);
+                                // Read in the cart
+                                string sOrderNumber = purchase.orderNumber;
+                                string sPrdList = null;
+                                string sResellerAddr = null;
 
-                            if (resellerid > 0) {
-                                FSCustomer resellerCustomer = new FSCustomer();
-                                if (resellerCustomer.LoadFromDatabase(resellerid, sqlconn)) {
-                                    sResellerAddr = resellerCustomer.GetAddressBlock(sqlconn);
+                                string sNotes = null ;
+
+                                DataTable orderInfo = FSPurchase.LoadOrderInfo(sqlconn, cid, pdate, ref sOrderNumber, ref sPrdList, ref sNotes, ref resellerid);
+
+                                if (resellerid > 0) {
+                                    FSCustomer resellerCustomer = new FSCustomer();
+                                    if (resellerCustomer.LoadFromDatabase(resellerid, sqlconn)) {
+                                        sResellerAddr = resellerCustomer.GetAddressBlock(sqlconn);
+                                    }
                                 }
-                            }
 
-                            string sSoldToAddr ;
+                                string sSoldToAddr ;
 
-                            // With a reseller, the reseller's address comes first and the customer
-                            // is the sold-to address. Otherwise the customer comes first and
-                            // sold-to reads Same.
-                            if( sResellerAddr != null ) {
-                                sSoldToAddr = purchase.customer.GetAddressBlock(sqlconn);
-                            }
-                            else {
-                                sResellerAddr = purchase.customer.GetAddressBlock(sqlconn) ;
-                                sSoldToAddr = QUATELIXMgr.Resources.Messages.Same ;
-                            }
+                                // With a reseller, the reseller's address comes first and the customer
+                                // is the sold-to address. Otherwise the customer comes first and
+                                // sold-to reads Same.
+                                if( sResellerAddr != null ) {
+                                    sSoldToAddr = purchase.customer.GetAddressBlock(sqlconn);
+                                }
+                                else {
+                                    sResellerAddr = purchase.customer.GetAddressBlock(sqlconn) ;
+                                    sSoldToAddr = QUATELIXMgr.Resources.Messages.Same ;
+                                }
 
-                            FieldsForm.CreatePdf(sNotes, sResellerAddr, sSoldToAddr, sOrderNumber, sPrdList, orderInfo);
+                                FieldsForm.CreatePdf(sNotes, sResellerAddr, sSoldToAddr, sOrderNumber, sPrdList, orderInfo);
+                            }
                         }
                     }
                 }
@@ -791,22 +804,22 @@ namespace QUATELIXMgr
                 return;
             }
             // Open the database
-            SQLiteConnection sqlconn = OpenConnection(dbName);
-
-            EmailForm dlg = new EmailForm();
-            dlg.sqlconn = sqlconn;
-            // With no rows selected, every row in the grid is used.
-            if (queryGridView.SelectedRows.Count == 0) {
-                foreach (DataGridViewRow dr in queryGridView.Rows) {
-                    dlg.Purchases.Add(GetPurchaseFromRow(sqlconn, dr));
+            using (SQLiteConnection sqlconn = OpenConnection(dbName)) {
+                EmailForm dlg = new EmailForm();
+                dlg.sqlconn = sqlconn;
+                // With no rows selected, every row in the grid is used.
+                if (queryGridView.SelectedRows.Count == 0) {
+                    foreach (DataGridViewRow dr in queryGridView.Rows) {
+                        dlg.Purchases.Add(GetPurchaseFromRow(sqlconn, dr));
+                    }
                 }
-            }
-            else {
-                foreach (DataGridViewRow dr in queryGridView.SelectedRows) {
-                    dlg.Purchases.Add(GetPurchaseFromRow(sqlconn, dr));
+                else {
+                    foreach (DataGridViewRow dr in queryGridView.SelectedRows) {
+                        dlg.Purchases.Add(GetPurchaseFromRow(sqlconn, dr));
+                    }
                 }
+                dlg.ShowDialog(this);
             }
-            dlg.ShowDialog(this);
         }
 
         private void exportRecordsToolStripMenuItem_Click(object sender, EventArgs e)
@@ -817,34 +830,35 @@ namespace QUATELIXMgr
             }
 
             // Open the database
-            SQLiteConnection sqlconn = OpenConnection(dbName);
-
-            ExportForm dlg = new ExportForm();
-            if (dlg.ShowDialog(this) == DialogResult.OK) {
-                try {
-                    // Overwrites the file in UTF-16, one line per record in ExportFormat. Rows
-                    // whose customer or purchase is not found are skipped, and write errors are
-                    // ignored.
-                    StreamWriter sw = new StreamWriter(dlg.ExportFileName, false, System.Text.UnicodeEncoding.Unicode);
-                    if (queryGridView.SelectedRows.Count == 0 ) {
-                        foreach (DataGridViewRow dr in queryGridView.Rows) {
-                            FSPurchase purch = GetPurchaseFromRow(sqlconn, dr) ;
-                            if (purch != null) {
-                                sw.WriteLine(purch.ProcessVariables(dlg.ExportFormat, sqlconn));
+            using (SQLiteConnection sqlconn = OpenConnection(dbName)) {
+                ExportForm dlg = new ExportForm();
+                if (dlg.ShowDialog(this) == DialogResult.OK) {
+                    try {
+                        // Overwrites the file in UTF-16, one line per record in ExportFormat. Rows
+                        // whose customer or purchase is not found are skipped, and an error is shown.
+                        using (StreamWriter sw = new StreamWriter(dlg.ExportFileName, false, System.Text.UnicodeEncoding.Unicode)) {
+                            if (queryGridView.SelectedRows.Count == 0 ) {
+                                foreach (DataGridViewRow dr in queryGridView.Rows) {
+                                    FSPurchase purch = GetPurchaseFromRow(sqlconn, dr) ;
+                                    if (purch != null) {
+                                        sw.WriteLine(purch.ProcessVariables(dlg.ExportFormat, sqlconn));
+                                    }
+                                }
                             }
+                            else {
+                                foreach (DataGridViewRow dr in queryGridView.SelectedRows) {
+                                    FSPurchase purch = GetPurchaseFromRow(sqlconn, dr) ;
+                                    if (purch != null) {
+                                        sw.WriteLine(purch.ProcessVariables(dlg.ExportFormat, sqlconn));
+                                    }
+                                }
+                            }
+                            sw.Close();
                         }
                     }
-                    else {
-                        foreach (DataGridViewRow dr in queryGridView.SelectedRows) {
-                            FSPurchase purch = GetPurchaseFromRow(sqlconn, dr) ;
-                            if (purch != null) {
-                                sw.WriteLine(purch.ProcessVariables(dlg.ExportFormat, sqlconn));
-                            }
-                        }
+                    catch (Exception exc) {
+                        MessageBox.Show(exc.Message);
                     }
-                    sw.Close();
-                }
-                catch (Exception) {
                 }
             }
         }
@@ -990,72 +1004,73 @@ namespace QUATELIXMgr
                     }
                     FSPurchase.displayErrors = chkDispErrors.Checked;
 
-                    SQLiteConnection sqlconn = OpenConnection(dbName);
-                    // Clear the import list
-                    listViewImport.Clear();
+                    using (SQLiteConnection sqlconn = OpenConnection(dbName)) {
+                        // Clear the import list
+                        listViewImport.Clear();
 
-                    FSPurchase cust;
-                    // Reset for each file so a customer cached from an earlier import is never
-                    // matched against this one.
-                    lastCustomerInDatabase = lastCustomerImported = null;
-                    string[] cols;
-                    cols = GetColumns(lvColumns);
+                        FSPurchase cust;
+                        // Reset for each file so a customer cached from an earlier import is never
+                        // matched against this one.
+                        lastCustomerInDatabase = lastCustomerImported = null;
+                        string[] cols;
+                        cols = GetColumns(lvColumns);
 
-                    using (StreamReader sr = new StreamReader(ImportFile, FSUtils.GetFileEncoding(ImportFile)) ) {
-                        // One FSPurchase is reused for every line. ReadPurchaseInfo refills it, so
-                        // FillListView shows the line just read.
-                        cust = new FSPurchase();
-                        string sErrorMessage = null;
-                        string line;
-                        // Read and display lines from the file until the end of 
-                        // the file is reached.
-                        bool bFirst = true ;
+                        using (StreamReader sr = new StreamReader(ImportFile, FSUtils.GetFileEncoding(ImportFile)) ) {
+                            // One FSPurchase is reused for every line. ReadPurchaseInfo refills it, so
+                            // FillListView shows the line just read.
+                            cust = new FSPurchase();
+                            string sErrorMessage = null;
+                            string line;
+                            // Read and display lines from the file until the end of 
+                            // the file is reached.
+                            bool bFirst = true ;
 
-                        int iImported = 0 ;
-                        while ((line = sr.ReadLine()) != null) {
-                            // Until one line parses, failing lines such as a header row are
-                            // skipped without being listed. Of their exceptions only the first
-                            // message is kept.
-                            if (bFirst) {
-                                // Check first for new format
-                                try {
-                                    if( cust.ReadPurchaseInfo(line, cols, textSeparator.Text, sqlconn ) ) {
-                                        bFirst = false;
-                                        // Import this customer
-                                        if (! ImportRecord(line, sqlconn, cust)) {
-                                            // Add this record to the import list
-                                            cust.FillListView(listViewImport);
+                            int iImported = 0 ;
+                            while ((line = sr.ReadLine()) != null) {
+                                // Until one line parses, failing lines such as a header row are
+                                // skipped without being listed. Of their exceptions only the first
+                                // message is kept.
+                                if (bFirst) {
+                                    // Check first for new format
+                                    try {
+                                        if( cust.ReadPurchaseInfo(line, cols, textSeparator.Text, sqlconn ) ) {
+                                            bFirst = false;
+                                            // Import this customer
+                                            if (! ImportRecord(line, sqlconn, cust)) {
+                                                // Add this record to the import list
+                                                cust.FillListView(listViewImport);
+                                            }
+                                            else {
+                                                iImported++ ;
+                                            }
                                         }
-                                        else {
-                                            iImported++ ;
+                                    }
+                                    catch( Exception exc ) {
+                                        if (sErrorMessage == null) {
+                                            sErrorMessage = exc.Message ;
                                         }
                                     }
                                 }
-                                catch( Exception exc ) {
-                                    if (sErrorMessage == null) {
-                                        sErrorMessage = exc.Message ;
-                                    }
+                                else if( ! cust.ReadPurchaseInfo(line, cols, textSeparator.Text,sqlconn ) || ! ImportRecord(line, sqlconn, cust) ) {
+                                    // Add this record to the import list
+                                    cust.FillListView(listViewImport);
+                                }
+                                else {
+                                    iImported++;
                                 }
                             }
-                            else if( ! cust.ReadPurchaseInfo(line, cols, textSeparator.Text,sqlconn ) || ! ImportRecord(line, sqlconn, cust) ) {
-                                // Add this record to the import list
-                                cust.FillListView(listViewImport);
-                            }
-                            else {
-                                iImported++;
-                            }
-                        }
 
-                        // That message shows only if nothing at all got imported, so a file in a
-                        // different layout is not passed over silently.
-                        if (sErrorMessage != null && iImported == 0 ) {
-                            MessageBox.Show(sErrorMessage);
-                        }
+                            // That message shows only if nothing at all got imported, so a file in a
+                            // different layout is not passed over silently.
+                            if (sErrorMessage != null && iImported == 0 ) {
+                                MessageBox.Show(sErrorMessage);
+                            }
                         
-                        if (listViewImport.Items.Count > 0) {
-                            // We may have added a bunch of entries that need to
-                            // be resized
-                            listViewImport.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
+                            if (listViewImport.Items.Count > 0) {
+                                // We may have added a bunch of entries that need to
+                                // be resized
+                                listViewImport.AutoResizeColumns(ColumnHeaderAutoResizeStyle.ColumnContent);
+                            }
                         }
                     }
                 }
@@ -1225,8 +1240,8 @@ namespace QUATELIXMgr
 
         private void lvAvailColumns_DragOver(object sender, DragEventArgs e)
         {
-            Point p = lvColumns.PointToClient(new Point(e.X, e.Y));
-            ListViewItem item = lvColumns.GetItemAt(p.X, p.Y);
+            Point p = lvAvailColumns.PointToClient(new Point(e.X, e.Y));
+            ListViewItem item = lvAvailColumns.GetItemAt(p.X, p.Y);
             if (item == null) {
                 return;
             }

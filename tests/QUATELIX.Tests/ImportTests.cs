@@ -301,8 +301,11 @@ namespace QUATELIX.Tests
         [Fact]
         public void SplitQuotedKeepsSeparatorsInsideQuotes()
         {
-            Assert.Equal(new[] { "x\ty", "", "a b", "" }, FSUtils.SplitQuoted("\"x\ty\"\t\t\"a b\"", "\\t"));
-            Assert.Equal(new[] { "Keller, GmbH", "", "Berlin", "" }, FSUtils.SplitQuoted("\"Keller, GmbH\",\"\",Berlin", ","));
+            Assert.Equal(new[] { "x\ty", "", "a b" }, FSUtils.SplitQuoted("\"x\ty\"\t\t\"a b\"", "\\t"));
+            Assert.Equal(new[] { "Keller, GmbH", "", "Berlin" }, FSUtils.SplitQuoted("\"Keller, GmbH\",\"\",Berlin", ","));
+            // A field ends where the text ends; only a delimiter before the end leaves an empty one.
+            Assert.Equal(new[] { "a", "b" }, FSUtils.SplitQuoted("a b", null));
+            Assert.Equal(new[] { "a", "" }, FSUtils.SplitQuoted("a,", ","));
         }
     }
 }
