@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using QUATELIXMgr;
 using Xunit;
@@ -49,6 +52,21 @@ namespace QUATELIX.Tests
         {
             TestUtil.Get<RichTextBox>(form, "rchtxtQuery").Text = sql;
             TestUtil.Click(form, "btnExecute_Click");
+        }
+
+        /// <summary>Runs the action where numbers are written with a decimal comma.</summary>
+        static void WithDecimalComma(Action action)
+        {
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try
+            {
+                action();
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
         }
 
         static DataGridView Grid(MainForm form) => TestUtil.Get<DataGridView>(form, "queryGridView");
@@ -112,7 +130,7 @@ namespace QUATELIX.Tests
                         TestUtil.Click(f, "btnSave_Click");
                     }),
                     m => m.Close());
-                Menu(form, "menuEditAddCustomer");
+                Assert.Equal(0, TestUtil.LeftOpen(() => Menu(form, "menuEditAddCustomer")));
                 Assert.True(drawn);
                 Assert.Equal(new[] { Messages.Invalid_Country, Messages.Invalid_State_Province }, titles);
                 Assert.Contains(QUATELIXMgr.Resources.Messages.Customer_Added, shown[3]);
@@ -126,7 +144,7 @@ namespace QUATELIX.Tests
             using (MainForm form = Start(out string db))
             {
                 TestUtil.Expect(f => { Type(f, "textLastName", "S%"); Check(f, "chkShowPurchases", false); TestUtil.Click(f, "btnFind_Click"); });
-                Menu(form, "findCustomerToolStripMenuItem");
+                Assert.Equal(0, TestUtil.LeftOpen(() => Menu(form, "findCustomerToolStripMenuItem")));
                 Assert.Equal(new object[] { "Smith" }, Column(form, "LastName"));
                 Assert.Null(Grid(form).Columns["ProductID"]);
 
@@ -168,7 +186,7 @@ namespace QUATELIX.Tests
                             C<Button>(dlg, "btnFind").PerformClick();
                         });
                     });
-                Menu(form, "findPurchasesToolStripMenuItem");
+                Assert.Equal(0, TestUtil.LeftOpen(() => Menu(form, "findPurchasesToolStripMenuItem")));
                 Assert.Contains(Messages.Select_Criterion, shown[1]);
                 Assert.Equal(new object[] { "2026-09-09", "2026-08-19" }, Column(form, "PurchaseDate"));
             }
@@ -200,10 +218,11 @@ namespace QUATELIX.Tests
                     Type(f, "textCity", "Newcastle");
                     C<NumericUpDown>(f, "spinQty").Value = 2;
                     Type(f, "txtPurchaseNote", "renewed");
+                    Type(f, "textCost", "24,5");
                     TestUtil.Click(f, "btnSave_Click");
                 });
-                Menu(form, "popupOpen", 0);
-                Assert.Equal("2|renewed|Newcastle", TestUtil.Scalar(db, "SELECT Quantity || '|' || Notes || '|' || City FROM Purchases NATURAL JOIN Customers WHERE ProductID='EDTU'"));
+                Assert.Equal(0, TestUtil.LeftOpen(() => WithDecimalComma(() => Menu(form, "popupOpen", 0))));
+                Assert.Equal("2|renewed|Newcastle|24.5", TestUtil.Scalar(db, "SELECT Quantity || '|' || Notes || '|' || City || '|' || Cost FROM Purchases NATURAL JOIN Customers WHERE ProductID='EDTU'"));
                 Assert.Equal(2L, Grid(form).Rows[0].Cells["Quantity"].Value);
                 Assert.Equal("Newcastle", Grid(form).Rows[1].Cells["City"].Value);
 
@@ -235,13 +254,14 @@ namespace QUATELIX.Tests
                     Pick(C<ComboBox>(f, "cbProduct"), "STE - ");
                     C<NumericUpDown>(f, "spinQty").Value = 2;
                     Pick(C<ComboBox>(f, "cbReseller"), "Rita Reseller");
+                    Type(f, "textCost", "24,5");
                     TestUtil.Click(f, "btnSave_Click");
                 });
-                Menu(form, "menuEditAddPurchase", 0);
+                Assert.Equal(0, TestUtil.LeftOpen(() => WithDecimalComma(() => Menu(form, "menuEditAddPurchase", 0))));
                 Assert.Equal(DateTime.Today, shownDate.Date);
-                Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd") + "|2|5", TestUtil.Scalar(db, "SELECT PurchaseDate || '|' || Quantity || '|' || ResellerID FROM Purchases WHERE CustomerID=6 AND ProductID='STE'"));
+                Assert.Equal(DateTime.Today.ToString("yyyy-MM-dd") + "|2|5|24.5", TestUtil.Scalar(db, "SELECT PurchaseDate || '|' || Quantity || '|' || ResellerID || '|' || Cost FROM Purchases WHERE CustomerID=6 AND ProductID='STE'"));
 
-                Menu(form, "popupShowAllForCustomer", 0);
+                Assert.Equal(0, TestUtil.LeftOpen(() => Menu(form, "popupShowAllForCustomer", 0)));
                 Assert.Equal(new object[] { "STE", "EDT", "VWR" }, Column(form, "ProductID"));
             }
         }
@@ -263,6 +283,43 @@ namespace QUATELIX.Tests
                 TestUtil.Expect(f => { offered = C<TextBox>(f, "textToSearch").AutoCompleteCustomSource; f.Close(); });
                 Menu(form, "findTextToolStripMenuItem");
                 Assert.Contains("Springfield", offered.Cast<string>());
+            }
+        }
+
+        [Fact]
+        public void AmountThatIsNoNumberLeavesTheRecordAsItWas()
+        {
+            FSPurchase purchase = new FSPurchase { product = "EDT", purchaseDate = DateTime.Today };
+            purchase.customer.lastName = "Smith";
+            using (FormEditPurchase dlg = new FormEditPurchase { m_purchase = purchase })
+            {
+                dlg.Show();
+                Type(dlg, "textLastName", "Jones");
+                Type(dlg, "textCost", "twenty");
+                Assert.Throws<TargetInvocationException>(() => TestUtil.Click(dlg, "btnSave_Click"));
+            }
+            Assert.Equal("Smith", purchase.customer.lastName);
+        }
+
+        [Fact]
+        public void HistoryEnumeratorTellsHowManyItFetched()
+        {
+            AutoCompleteStringCollection history = new AutoCompleteStringCollection();
+            history.AddRange(new[] { "a", "b", "c" });
+            FSControlsLib.FSEnumStringCollection strings = new FSControlsLib.FSEnumStringCollection(history);
+            string[] got = new string[2];
+            IntPtr fetched = Marshal.AllocHGlobal(4);
+            try
+            {
+                Assert.Equal(0, strings.Next(2, got, fetched));
+                Assert.Equal(2, Marshal.ReadInt32(fetched));
+                Assert.Equal(1, strings.Next(2, got, fetched));
+                Assert.Equal(1, Marshal.ReadInt32(fetched));
+                Assert.Equal(new[] { "c", "b" }, got);
+            }
+            finally
+            {
+                Marshal.FreeHGlobal(fetched);
             }
         }
 

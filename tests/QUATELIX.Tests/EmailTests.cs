@@ -127,7 +127,7 @@ namespace QUATELIX.Tests
                     // Later, so this handler returns and the next one can close the count.
                     f.BeginInvoke((Action)(() => TestUtil.Click(f, "btnSend_Click")));
                 }, f => f.Close());
-                TestUtil.Click(form, "emailSelectedCustomersToolStripMenuItem_Click");
+                Assert.Equal(0, TestUtil.LeftOpen(() => TestUtil.Click(form, "emailSelectedCustomersToolStripMenuItem_Click")));
                 return shown;
             }
         }

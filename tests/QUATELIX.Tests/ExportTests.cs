@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Text;
 using System.Windows.Forms;
@@ -68,6 +69,22 @@ namespace QUATELIX.Tests
                     "bruce@example.com.au,,,,,", lines[7]);
                 Assert.Equal("Suite," + Date(2026, 10, 30) + ",Software Shop LLC,Rita,Reseller,1 Market St,,San Francisco,CA,94105,United States," +
                     "sales@example.com,,415-555-0105,,,", lines[10]);
+            }
+        }
+
+        [Fact]
+        public void ExportThatCannotWriteShowsTheError()
+        {
+            using (MainForm form = Open())
+            {
+                List<string> shown = TestUtil.Expect(f =>
+                {
+                    TestUtil.Get<TextBox>(f, "txtFileName").Text = Path.GetTempPath();
+                    TestUtil.Get<Button>(f, "btnOK").PerformClick();
+                }, m => m.Close());
+                Assert.Equal(0, TestUtil.LeftOpen(() => TestUtil.Click(form, "exportRecordsToolStripMenuItem_Click")));
+                // The export dialog, then the error.
+                Assert.Equal(2, shown.Count);
             }
         }
 

@@ -51,7 +51,11 @@ namespace QUATELIX.Tests
             TestUtil.Get<CheckBox>(form, "chkPreviewAll").Checked = previewAll;
             TestUtil.Get<CheckBox>(form, "chkDispErrors").Checked = dispErrors;
             List<string> seen = TestUtil.Expect(answers);
-            TestUtil.Click(form, "btnImport_Click");
+            // The file stays open for reading elsewhere, as in a viewer, while it is imported.
+            using (new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
+            {
+                Assert.Equal(0, TestUtil.LeftOpen(() => TestUtil.Click(form, "btnImport_Click")));
+            }
             Assert.EndsWith(QUATELIXMgr.Resources.Messages.Import_Complete, seen.Last());
             return seen;
         }
@@ -130,7 +134,8 @@ namespace QUATELIX.Tests
                 string[] bundleOwner = null;
                 int found = 0;
                 Import(form, false, true, new[] {
-                    Line("EDTU", "2026-12-15", "Bruce", "Wallace", "8 George St", "Sydney", "NSW", "2000", "AU", "bruce@example.com.au", ""),
+                    // Bruce has moved, so none of his rows is the same record; the dialog still lists them.
+                    Line("EDTU", "2026-12-15", "Bruce", "Wallace", "8 George St", "Parramatta", "NSW", "2150", "AU", "bruce@example.com.au", ""),
                     Line("EDTU", "2026-12-16", "Marie", "Tremblay", "400 Rue Sainte-Catherine", "Montreal", "QC", "H3B 1A7", "CA", "marie@example.ca", "514-555-0102") }, f => {
                     ListView users = TestUtil.Get<ListView>(f, "listViewUsers");
                     foreach (ListViewItem item in users.Items) {

@@ -38,7 +38,7 @@ namespace QUATELIX.Tests
                     f.BeginInvoke((Action)(() => { if (f is FieldsForm && save) f.AcceptButton.PerformClick(); else f.Close(); }));
                 };
                 shown = save ? TestUtil.Expect(first, f => f.BeginInvoke((Action)f.AcceptButton.PerformClick)) : TestUtil.Expect(first);
-                TestUtil.Click(form, "makeReceiptInvoiceToolStripMenuItem_Click");
+                Assert.Equal(0, TestUtil.LeftOpen(() => TestUtil.Click(form, "makeReceiptInvoiceToolStripMenuItem_Click")));
             }
             if (!File.Exists(pdf))
                 return null;

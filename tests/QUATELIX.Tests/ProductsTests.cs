@@ -30,7 +30,7 @@ namespace QUATELIX.Tests
             {
                 form.DbName = db;
                 form.Show();
-                Open(form, "productsToolStripMenuItem_Click", products);
+                Assert.Equal(0, TestUtil.LeftOpen(() => Open(form, "productsToolStripMenuItem_Click", products)));
             }
         }
 
@@ -160,6 +160,19 @@ namespace QUATELIX.Tests
 
             Assert.Equal(new[] { "EDT" }, update);
             Assert.Equal("VWR", Links(db, "SELECT ProductUpdated x FROM Updates WHERE UpdateID='EDTU'"));
+
+            // A product read with its update links opens with the same one checked, and saving
+            // replaces that link.
+            using (SQLiteConnection conn = TestUtil.Open(db))
+            using (FormEditProduct e = new FormEditProduct { sqlconn = conn, product = FSProduct.FindProductInfo("EDTU", conn) })
+            {
+                e.Show();
+                update = Checked(e);
+                Item(e, "EDT").Checked = true;
+                TestUtil.Click(e, "btnSave_Click");
+            }
+            Assert.Equal(new[] { "VWR" }, update);
+            Assert.Equal("EDT", Links(db, "SELECT ProductUpdated x FROM Updates WHERE UpdateID='EDTU'"));
             Assert.Equal(new[] { "EDT", "VWR" }, bundle);
             Assert.Equal("EDT,EDTU", Links(db, "SELECT IncludedProduct x FROM CompositeProducts WHERE ProductID='STE'"));
             Assert.Equal(0, regular);

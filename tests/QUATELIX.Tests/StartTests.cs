@@ -21,6 +21,8 @@ namespace QUATELIX.Tests
                 Assert.Equal(10, grid.Rows.Count);
                 Assert.Equal(sample, TestUtil.Get<string>(form, "dbName"));
                 Assert.Equal("QUATELIX Manager - " + sample, form.Text);
+                // The query ran and let the file go.
+                Assert.Equal(0, TestUtil.Handles(sample));
             }
         }
 

@@ -4,6 +4,8 @@ using System.Data.SQLite;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
+using System.Text;
 using System.Windows.Forms;
 
 namespace QUATELIX.Tests
@@ -18,8 +20,9 @@ namespace QUATELIX.Tests
             path = path ?? Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".s3db");
             File.Delete(path);
             using (SQLiteConnection conn = Open(path))
+            using (SQLiteCommand cmd = new SQLiteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QUATELIX.sql")), conn))
             {
-                new SQLiteCommand(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "QUATELIX.sql")), conn).ExecuteNonQuery();
+                cmd.ExecuteNonQuery();
             }
             return path;
         }
@@ -34,9 +37,47 @@ namespace QUATELIX.Tests
         public static object Scalar(string path, string sql)
         {
             using (SQLiteConnection conn = Open(path))
+            using (SQLiteCommand cmd = new SQLiteCommand(sql, conn))
             {
-                return new SQLiteCommand(sql, conn).ExecuteScalar();
+                return cmd.ExecuteScalar();
             }
+        }
+
+        /// <summary>Runs the action and returns how many SQLite connections it opened and left open.</summary>
+        public static int LeftOpen(Action action)
+        {
+            HashSet<object> open = new HashSet<object>();
+            SQLiteConnectionEventHandler changed = (s, e) =>
+            {
+                if (e.EventType == SQLiteConnectionEventType.Opened)
+                    open.Add(s);
+                else if (e.EventType == SQLiteConnectionEventType.Closed)
+                    open.Remove(s);
+            };
+            SQLiteConnection.Changed += changed;
+            try
+            {
+                action();
+            }
+            finally
+            {
+                SQLiteConnection.Changed -= changed;
+            }
+            return open.Count;
+        }
+
+        [DllImport("libc")]
+        static extern int readlink(string path, byte[] buffer, int size);
+
+        /// <summary>The handles this process holds on the file, as /proc/self/fd lists them.</summary>
+        public static int Handles(string path)
+        {
+            byte[] buffer = new byte[4096];
+            return Directory.GetFiles("/proc/self/fd").Count(fd =>
+            {
+                int n = readlink(fd, buffer, buffer.Length);
+                return n > 0 && Encoding.UTF8.GetString(buffer, 0, n) == path;
+            });
         }
 
         public static T Get<T>(object target, string field)
