@@ -61,7 +61,6 @@ namespace QUATELIXMgr
         {
             if( (bForceLoad) || dbName == null ) {
                 try {
-                    DataSet dataSet = new DataSet();
                     opnfiledlg.CheckPathExists = true ;
                     opnfiledlg.CheckFileExists = true ;
                     opnfiledlg.Filter = Resources.Messages.DB_Filter;
@@ -109,7 +108,6 @@ namespace QUATELIXMgr
         {
             dbName = null;
 
-            string sTitle = this.Text;
             int iSep = this.Text.IndexOf(TITLE_SEP);
             if( iSep > -1 ) {
                 this.Text = this.Text.Substring(0, iSep);
@@ -255,7 +253,7 @@ namespace QUATELIXMgr
                     return;
                 }
                 using (SQLiteConnection conn = OpenConnection(dbName)) {
-                    string stext = String.Format("{0}", rchtxtQuery.Text);
+                    string stext = rchtxtQuery.Text;
                     stext = stext.TrimStart();
                     if (Regex.IsMatch(stext, @"^SELECT\s", RegexOptions.IgnoreCase)) {
                         DataSet ds = new DataSet();
@@ -722,12 +720,12 @@ namespace QUATELIXMgr
 
                                 // Read in the cart
                                 string sOrderNumber = purchase.orderNumber;
-                                string sPrdList = null;
+                                string sCustPo = null;
                                 string sResellerAddr = null;
 
-                                string sNotes = null ;
+                                string sTitle = null ;
 
-                                DataTable orderInfo = FSPurchase.LoadOrderInfo(sqlconn, cid, pdate, ref sOrderNumber, ref sPrdList, ref sNotes, ref resellerid);
+                                DataTable orderInfo = FSPurchase.LoadOrderInfo(sqlconn, cid, pdate, ref sOrderNumber, ref sCustPo, ref sTitle, ref resellerid);
 
                                 if (resellerid > 0) {
                                     FSCustomer resellerCustomer = new FSCustomer();
@@ -749,7 +747,7 @@ namespace QUATELIXMgr
                                     sSoldToAddr = QUATELIXMgr.Resources.Messages.Same ;
                                 }
 
-                                FieldsForm.CreatePdf(sNotes, sResellerAddr, sSoldToAddr, sOrderNumber, sPrdList, orderInfo);
+                                FieldsForm.CreatePdf(sTitle, sResellerAddr, sSoldToAddr, sOrderNumber, sCustPo, orderInfo);
                             }
                         }
                     }
@@ -1008,7 +1006,7 @@ namespace QUATELIXMgr
                         // Clear the import list
                         listViewImport.Clear();
 
-                        FSPurchase cust;
+                        FSPurchase purchase;
                         // Reset for each file so a customer cached from an earlier import is never
                         // matched against this one.
                         lastCustomerInDatabase = lastCustomerImported = null;
@@ -1018,7 +1016,7 @@ namespace QUATELIXMgr
                         using (StreamReader sr = new StreamReader(ImportFile, FSUtils.GetFileEncoding(ImportFile)) ) {
                             // One FSPurchase is reused for every line. ReadPurchaseInfo refills it, so
                             // FillListView shows the line just read.
-                            cust = new FSPurchase();
+                            purchase = new FSPurchase();
                             string sErrorMessage = null;
                             string line;
                             // Read and display lines from the file until the end of 
@@ -1033,12 +1031,12 @@ namespace QUATELIXMgr
                                 if (bFirst) {
                                     // Check first for new format
                                     try {
-                                        if( cust.ReadPurchaseInfo(line, cols, textSeparator.Text, sqlconn ) ) {
+                                        if( purchase.ReadPurchaseInfo(line, cols, textSeparator.Text, sqlconn ) ) {
                                             bFirst = false;
                                             // Import this customer
-                                            if (! ImportRecord(line, sqlconn, cust)) {
+                                            if (! ImportRecord(line, sqlconn, purchase)) {
                                                 // Add this record to the import list
-                                                cust.FillListView(listViewImport);
+                                                purchase.FillListView(listViewImport);
                                             }
                                             else {
                                                 iImported++ ;
@@ -1051,9 +1049,9 @@ namespace QUATELIXMgr
                                         }
                                     }
                                 }
-                                else if( ! cust.ReadPurchaseInfo(line, cols, textSeparator.Text,sqlconn ) || ! ImportRecord(line, sqlconn, cust) ) {
+                                else if( ! purchase.ReadPurchaseInfo(line, cols, textSeparator.Text,sqlconn ) || ! ImportRecord(line, sqlconn, purchase) ) {
                                     // Add this record to the import list
-                                    cust.FillListView(listViewImport);
+                                    purchase.FillListView(listViewImport);
                                 }
                                 else {
                                     iImported++;
