@@ -90,7 +90,6 @@ namespace QUATELIX
                 }
             }
 
-            bool bResult = true;
             String strError = "";
             // test state/province
             if (sqlconn != null)
@@ -234,7 +233,7 @@ namespace QUATELIX
                     return CheckRecord(sqlconn, bPrompt);
             }
             // The result is true whenever no error text was set.
-            return bResult;
+            return true;
         }
 
         /// <summary>
@@ -316,7 +315,7 @@ namespace QUATELIX
                 {
                     strCustomerInfo += String.Format(" AND LastName=\"{0}\"", EscapeQuotes(customer.lastName));
                 }
-                // we must use an altered query to use SQUL UNION; Find customer keeps the plain
+                // we must use an altered query to use SQL UNION; Find customer keeps the plain
                 // BaseQueryText
                 rform.QueryText = rform.QueryText + strProductInfo + strCustomerInfo +
                     " UNION SELECT CompositeProducts.IncludedProduct AS ProductID,Customers.* FROM CompositeProducts,Purchases,Customers " +
@@ -399,7 +398,6 @@ namespace QUATELIX
         {
             String[] lineparts = FSUtils.SplitQuoted(line, separators);
             SetDefault();
-            Double db = 0;
             for (int i = 0; i < lineparts.Length; i++)
             {
                 String strValue = lineparts[i].Trim();
@@ -558,26 +556,26 @@ namespace QUATELIX
         ///</summary>
         public static String GetDefaultExportFormat(String delimiter)
         {
-            Settings m_settings = Settings.Default;
+            Settings set = Settings.Default;
             // The product and purchase date are wrapped in brackets and the other customer fields
             // are not; each field except the last is followed by the delimiter.
-            return "[" + m_settings.Exp_Product + delimiter +
-                        "][" + m_settings.Exp_PurchaseDate + delimiter +
-                        "]" + m_settings.Exp_Company + delimiter +
-                         m_settings.Exp_FirstName + delimiter +
-                         m_settings.Exp_LastName + delimiter +
-                         m_settings.Exp_Address + delimiter +
-                         m_settings.Exp_Address2 + delimiter +
-                         m_settings.Exp_City + delimiter +
-                         m_settings.Exp_State_Province + delimiter +
-                         m_settings.Exp_Zip + delimiter +
-                         m_settings.Exp_Country + delimiter +
-                         m_settings.Exp_Email + delimiter +
-                         m_settings.Exp_AltEmail + delimiter +
-                         m_settings.Exp_Work_Phone + delimiter +
-                         m_settings.Exp_Home_Phone + delimiter +
-                         m_settings.Exp_Fax + delimiter +
-                         m_settings.Exp_Mobile_Phone;
+            return "[" + set.Exp_Product + delimiter +
+                        "][" + set.Exp_PurchaseDate + delimiter +
+                        "]" + set.Exp_Company + delimiter +
+                         set.Exp_FirstName + delimiter +
+                         set.Exp_LastName + delimiter +
+                         set.Exp_Address + delimiter +
+                         set.Exp_Address2 + delimiter +
+                         set.Exp_City + delimiter +
+                         set.Exp_State_Province + delimiter +
+                         set.Exp_Zip + delimiter +
+                         set.Exp_Country + delimiter +
+                         set.Exp_Email + delimiter +
+                         set.Exp_AltEmail + delimiter +
+                         set.Exp_Work_Phone + delimiter +
+                         set.Exp_Home_Phone + delimiter +
+                         set.Exp_Fax + delimiter +
+                         set.Exp_Mobile_Phone;
         }
         #endregion // batch processing
         #region UI

@@ -484,7 +484,7 @@ namespace QUATELIX
 		///<returns> The encrypted cipher text </returns>
 		public static string Encrypt(string sInput)
 		{
-			return Encrypt(sInput, GetBytes(), GetBytes());
+			return Encrypt(sInput, GetKey(), GetKey());
 		}
 
 		///<summary>Decrypt a string using DES. Return the clear text.</summary>
@@ -492,7 +492,7 @@ namespace QUATELIX
 		///<returns> The decrypted clear text </returns>
 		public static string Decrypt(string sInput)
 		{
-			return Decrypt(sInput, GetBytes(), GetBytes());
+			return Decrypt(sInput, GetKey(), GetKey());
 		}
 
 		///<summary> Encrypt a string using DES. Return the encrypted cipher text</summary>
@@ -572,7 +572,7 @@ namespace QUATELIX
 		} // Decrypt()
 
 		//---------------------------------
-		private static byte[] GetBytes()
+		private static byte[] GetKey()
 		{
 			if (key != null)
 			{

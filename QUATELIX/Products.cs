@@ -117,7 +117,7 @@ namespace QUATELIX
                     string productName = "";
                     string productId = "";
 
-                    List<string> name = new List<string>();
+                    List<string> products = new List<string>();
 
                     for (int i = 0; i < records; i++)
                     {
@@ -133,17 +133,17 @@ namespace QUATELIX
                             }
                             else if (col.ColumnName.Equals("ProductName", StringComparison.CurrentCultureIgnoreCase))
                             {
-                                productName = tables.Tables[0].Rows[i][j].ToString(); ;
+                                productName = tables.Tables[0].Rows[i][j].ToString();
                             }
 
                             ++j;
                         }
 
                         // Each entry reads "ID - Name", for example "42 - Widget".
-                        name.Add(productId + " - " + productName);
+                        products.Add(productId + " - " + productName);
                     }
 
-                    return name;
+                    return products;
                 }
             }
 
@@ -242,19 +242,19 @@ namespace QUATELIX
         /// </summary>
         public void FillListView(ListView lv, ListViewItem lvi)
         {
-            bool bp = false;
+            bool bNewEntry = false;
 
             if (lvi == null)
             {
                 lvi = new ListViewItem("");
-                bp = true;
+                bNewEntry = true;
             }
 
             FSUtils.SetCell(lv, lvi, productId, "ProductID");
             FSUtils.SetCell(lv, lvi, productCode, "ProductCode");
             FSUtils.SetCell(lv, lvi, productName, "ProductName");
 
-            if (bp)
+            if (bNewEntry)
             {
                 lvi.Tag = this;
                 lv.Items.Add(lvi);
@@ -487,9 +487,7 @@ namespace QUATELIX
                 command.Parameters.AddWithValue("@ProductName", productName);
             }
 
-            int ir = command.ExecuteNonQuery();
-
-            return (ir == 1);
+            return (command.ExecuteNonQuery() == 1);
 
         }
 
@@ -531,7 +529,7 @@ namespace QUATELIX
         {
             if (sqlconn != null)
             {
-                foreach (FSProduct updateProduct in bundledProducts)
+                foreach (FSProduct bundledProduct in bundledProducts)
                 {
                     // Generate the command and apply the changes
                     string cmd = "INSERT INTO CompositeProducts (\"ProductID\", \"IncludedProduct\") VALUES (@ProductID, @IncludedProduct);";
@@ -539,7 +537,7 @@ namespace QUATELIX
 
                     SQLiteCommand command = new SQLiteCommand(cmd, sqlconn);
                     command.Parameters.AddWithValue("@ProductID", this.productId);
-                    command.Parameters.AddWithValue("@IncludedProduct", updateProduct.productId);
+                    command.Parameters.AddWithValue("@IncludedProduct", bundledProduct.productId);
 
                     command.ExecuteNonQuery();
                 }

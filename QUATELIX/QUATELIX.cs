@@ -288,7 +288,7 @@ namespace QUATELIX
             bDifferent |= ProcessFieldIgnorePunct(ref this.homePhone, oldData.homePhone);
             bDifferent |= ProcessFieldIgnorePunct(ref this.fax, oldData.fax);
             bDifferent |= ProcessFieldIgnorePunct(ref this.workPhone, oldData.workPhone);
-            bDifferent |= ProcessFieldIgnorePunct(ref this.mobile, oldData.mobile); ;
+            bDifferent |= ProcessFieldIgnorePunct(ref this.mobile, oldData.mobile);
             bDifferent |= ProcessField(ref this.custNote, oldData.custNote);
             return bDifferent;
         }
