@@ -132,7 +132,7 @@ namespace FSControlsLib
 
 					// Initialize the IAutoComplete COM object
 					pAC.Init(Handle, new FSEnumStringCollection(AutoCompleteCustomSource), "", "");
-					// Set the options for the IAutoComplte COM object
+					// Set the options for the IAutoComplete COM object
 					// Auto Append + Auto Suggest
 					pAC.SetOptions(0x23);
 				}

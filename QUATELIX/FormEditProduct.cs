@@ -196,9 +196,9 @@ namespace QUATELIX
 
             // Checked items are collected and counted only for upgrades and bundles. Returning
             // early keeps the dialog open with the entries intact.
-            if ((cbType.SelectedIndex > 0))
+            if (cbType.SelectedIndex > 0)
             {
-                // Produit avec mises à jour, vérification du checkbox
+                // Product with updates or bundle items: collect the checked boxes
                 foreach (ListViewItem item in listProducts.Items)
                 {
                     if (item.Checked)

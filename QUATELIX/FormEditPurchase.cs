@@ -540,9 +540,9 @@ namespace QUATELIX
             // items.
             if (this.countries != null)
             {
-                foreach (string str in this.countries)
+                foreach (string country in this.countries)
                 {
-                    this.cbCountry.Items.Add(str);
+                    this.cbCountry.Items.Add(country);
                 }
             }
             if (this.m_purchase != null)
@@ -567,15 +567,15 @@ namespace QUATELIX
                 // is.
                 if (this.m_purchase.customer.country.Length > 0)
                 {
-                    int num = 0;
-                    foreach (string str in this.cbCountry.Items)
+                    int index = 0;
+                    foreach (string item in this.cbCountry.Items)
                     {
-                        if (str.StartsWith(this.m_purchase.customer.country + ": "))
+                        if (item.StartsWith(this.m_purchase.customer.country + ": "))
                         {
-                            this.cbCountry.SelectedIndex = num;
+                            this.cbCountry.SelectedIndex = index;
                             break;
                         }
-                        num++;
+                        index++;
                     }
                 }
                 // A record without a purchase date holds only buyer details, so the purchase tab
@@ -609,20 +609,20 @@ namespace QUATELIX
                     // Products are added before the match loop below.
                     if (this.products != null)
                     {
-                        foreach (string str2 in this.products)
+                        foreach (string product in this.products)
                         {
-                            this.cbProduct.Items.Add(str2);
+                            this.cbProduct.Items.Add(product);
                         }
                     }
-                    int num2 = 0;
-                    foreach (string str3 in this.cbProduct.Items)
+                    int index = 0;
+                    foreach (string item in this.cbProduct.Items)
                     {
-                        if (str3.StartsWith(this.m_purchase.product + " - "))
+                        if (item.StartsWith(this.m_purchase.product + " - "))
                         {
-                            this.cbProduct.SelectedIndex = num2;
+                            this.cbProduct.SelectedIndex = index;
                             break;
                         }
-                        num2++;
+                        index++;
                     }
                     // Throws if quantity lies outside 0 to 1,000,000, the spinner's range.
                     this.spinQty.Value = this.m_purchase.quantity;

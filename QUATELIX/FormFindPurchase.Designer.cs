@@ -117,7 +117,7 @@ namespace QUATELIX {
             this.Controls.Add(this.label14);
             this.FormBorderStyle = global::System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Name = "FormFindPurchase";
-            this.Load += new System.EventHandler(this.FormFindPurchases_Load);
+            this.Load += new System.EventHandler(this.FormFindPurchase_Load);
             this.ResumeLayout(false);
         }
     }

@@ -105,7 +105,7 @@ namespace QUATELIX {
         /// <summary>
         /// Products must be set before the form loads to fill the list.
         /// </summary>
-        private void FormFindPurchases_Load(object sender, EventArgs e) {
+        private void FormFindPurchase_Load(object sender, EventArgs e) {
             if (products != null) {
                 foreach (string s in products) {
                     cbProduct.Items.Add(s);

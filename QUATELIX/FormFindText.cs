@@ -42,11 +42,11 @@ namespace QUATELIX
 
             if (value.IndexOf('%') == -1)
             {
-                return System.Convert.ToString(dbName + " LIKE \"%" + value + "%\"");
+                return dbName + " LIKE \"%" + value + "%\"";
             }
             else
             {
-                return System.Convert.ToString(dbName + " LIKE \"" + value + "\"");
+                return dbName + " LIKE \"" + value + "\"";
             }
         }
 
